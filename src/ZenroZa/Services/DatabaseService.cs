@@ -1,0 +1,617 @@
+using Microsoft.Data.SqlClient;
+using Oracle.ManagedDataAccess.Client;
+using RestSharp;
+using Sentry;
+using ZenroZa.Models;
+
+namespace ZenroZa.Services
+{
+    internal static class DatabaseService
+    {
+        public static bool SqlDbTestConnection(string connectionString, int dbtype, int message = 0)
+        {
+            if (string.IsNullOrWhiteSpace(connectionString))
+            {
+                MessageBox.Show("Por favor, insira uma string de conexão.", "Aviso", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return false;
+            }
+
+            try
+            {
+                if (dbtype == 0)
+                {
+                    using var conn = new SqlConnection(connectionString);
+                    conn.Open();
+                    if (message == 0)
+                        MessageBox.Show("Conexão bem-sucedida!", "Sucesso", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    conn.Close();
+                    return true;
+
+                }
+                else
+                {
+                    using var conn = new OracleConnection(connectionString);
+                    conn.Open();
+                    if (message ==0)
+                        MessageBox.Show("Conexão bem-sucedida!", "Sucesso", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    conn.Close();
+                    return true;
+
+                }
+            }
+            catch (OracleException ex)
+            {
+                Console.WriteLine("Erro Oracle: " + ex.Message);
+                Console.WriteLine($"Código: {ex.Number}");
+                return false;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Erro ao conectar: " + ex.Message, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
+        }
+
+        public static bool SQLDbTestQuery(string conn, int dbtype, string query)
+        {
+            if (string.IsNullOrWhiteSpace(query))
+            {
+                MessageBox.Show("Por favor, insira uma consulta SQL.", "Aviso", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return false;
+            }
+
+            try
+            {
+                if (dbtype == 0)
+                {
+                    SqlDbTestConnection(conn, dbtype, 1);
+                    using var connexion = new SqlConnection(conn);
+                    connexion.Open();
+                    var cmdSql = new SqlCommand(query, connexion);
+                    var dr = cmdSql.ExecuteReader();
+                    if (dr.HasRows)
+                    {
+                        MessageBox.Show("A consulta executou com sucesso!", "Sucesso", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    }
+                    else
+                    {
+                        MessageBox.Show("A consulta não retornou itens", "Informação", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    }
+                    return true;
+                }
+                else
+                {
+                    SqlDbTestConnection(conn, dbtype, 1);
+                    using var connexion = new OracleConnection(conn);
+                    connexion.Open();
+                    var cmdOracle = new OracleCommand(query, connexion);
+                    var dr = cmdOracle.ExecuteReader();
+                    if (dr != null)
+                    {
+                        MessageBox.Show("A consulta executou com sucesso!", "Sucesso", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    }
+                    else
+                    {
+                        MessageBox.Show("A consulta não retornou itens", "Informação", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    }
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Erro ao executar a consulta: " + ex.Message, "Erro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            return false;
+        }
+
+        public static async Task<ResultService> AfdSyncDatabase(string conn, string query, int dbtype)
+        {
+            try
+            {
+                if (!SqlDbTestConnection(conn, dbtype, 1))
+                    return ResultService.Failure("Falha ao conectar no banco de dados!");
+
+                ResultService<List<DatabaseAfdIntegModel>?> dbSync = new();
+
+                if (dbtype == 0)
+                {
+                    dbSync = AfdExecQuerySql(conn, query);
+                }
+                else
+                {
+                    dbSync = AfdExecQueryOracle(conn, query);
+                }
+
+                if (!dbSync.IsSuccess || dbSync.Value == null) return ResultService.Failure(dbSync.ErrorMessage);
+
+                int numReg = (int)Math.Ceiling((double)dbSync.Value!.Count / 1000);
+
+                for (int i = 0; i < numReg; i++)
+                {
+                    var client = new RestClient("https://app-api.example");
+                    var request = new RestRequest("api/zenroza/DbAfd");
+                    request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
+
+                    var dataLote = dbSync.Value.Skip(i * 1000).Take(1000); // bloco de 1000
+
+                    request.AddBody(dataLote);
+
+                    var response = await client.PostAsync(request);
+
+                    if (response.IsSuccessStatusCode)
+                    {
+                        DateTime maisRecente = dataLote
+                            .Select(r => DateTime.ParseExact($"{r.DtMarcacao} {r.HrMarcacao}", "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture))
+                            .Max();
+
+                        ConfigService.Instance.Config.DatabaseInfo.AfdLastDate = maisRecente;
+                        ConfigService.Save(ConfigService.Instance.Config);
+                    }
+                    else
+                    {
+                        return ResultService.Failure(request.ToString());
+                    }
+                }
+
+                return ResultService.Success();
+            }
+            catch(Exception ex)
+            {
+                SentrySdk.CaptureException(ex);
+                return ResultService.Failure(ex.Message);
+            }
+        }
+
+        private static ResultService<List<DatabaseAfdIntegModel>?> AfdExecQuerySql(string conn, string query)
+        {
+            try
+            {
+                using var connexion = new SqlConnection(conn);
+                connexion.Open();
+                using var cmd = new SqlCommand(query, connexion);
+                using var dr = cmd.ExecuteReader();
+
+                if (!dr.HasRows)
+                    return ResultService<List<DatabaseAfdIntegModel>?>.Failure("Não foi encontrada linhas para processamento.");
+
+                var hasPis = ExistColumn(dr, "PIS");
+                var hasCpf = ExistColumn(dr, "CPF");
+                var hasDtMarcacao = ExistColumn(dr, "DataMarcacao");
+                var hasHrMarcacao = ExistColumn(dr, "HoraMarcacao");
+                var hasNsr = ExistColumn(dr, "NSR");
+                var hasNumRep = ExistColumn(dr, "NumRep");
+                var hasTimeZone = ExistColumn(dr, "TimeZone");
+
+                if((!hasPis && !hasCpf) || (!hasDtMarcacao || !hasHrMarcacao)) return ResultService<List<DatabaseAfdIntegModel>?>.Failure("Não possui colunas obrigatórias.");
+
+                var lista = new List<DatabaseAfdIntegModel?>();
+                while (dr.Read())
+                {
+                    lista.Add(new DatabaseAfdIntegModel
+                    {
+                        Documento = hasPis ? dr.GetString(dr.GetOrdinal("PIS")) : dr.GetString(dr.GetOrdinal("CPF")),
+                        NSR = hasNsr ? dr.GetString(dr.GetOrdinal("NSR")) : "",
+                        NumREP = hasNumRep ? dr.GetString(dr.GetOrdinal("NumRep")) : "",
+                        DtMarcacao = dr.GetString(dr.GetOrdinal("DataMarcacao")),
+                        HrMarcacao = dr.GetString(dr.GetOrdinal("HoraMarcacao")),
+                        TimeZone = hasTimeZone ? dr.GetString(dr.GetOrdinal("TimeZone")) : "",
+                    });
+                }
+
+                var filtro = ConfigService.Instance.Config.DatabaseInfo?.AfdLastDate;
+                lista = lista
+                    .OrderBy(r => DateTime.ParseExact($"{r.DtMarcacao} {r.HrMarcacao}", "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture))
+                    .Where(r =>
+                    {
+                        var dtComb = DateTime.ParseExact($"{r.DtMarcacao} {r.HrMarcacao}", "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+                        if (filtro != null)
+                            return dtComb >= (filtro?.AddMinutes(-2));
+                        else
+                            return true;
+                    })
+                    .ToList();
+
+                return ResultService<List<DatabaseAfdIntegModel>?>.Success(lista);
+            }
+            catch (Exception ex)
+            {
+                SentrySdk.CaptureException(ex);
+                return ResultService<List<DatabaseAfdIntegModel>?>.Failure(ex.Message);
+            }
+        }
+
+        private static ResultService<List<DatabaseAfdIntegModel>?> AfdExecQueryOracle(string conn, string query)
+        {
+            try
+            {
+                var lista = new List<DatabaseAfdIntegModel?>();
+                const int batchSize = 1000;
+
+                using var conexion = new OracleConnection(conn);
+                conexion.Open();
+                using var comando = new OracleCommand(query, conexion);
+                using var reader = comando.ExecuteReader();
+
+                if (!reader.HasRows)
+                    return ResultService<List<DatabaseAfdIntegModel>?>.Failure("Não foi encontrada linhas para processamento.");
+
+                var hasPis = ExistColumn(reader, "PIS");
+                var hasCpf = ExistColumn(reader, "CPF");
+                var hasDtMarcacao = ExistColumn(reader, "DataMarcacao");
+                var hasHrMarcacao = ExistColumn(reader, "HoraMarcacao");
+                var hasNsr = ExistColumn(reader, "NSR");
+                var hasNumRep = ExistColumn(reader, "NumRep");
+                var hasTimeZone = ExistColumn(reader, "TimeZone");
+
+                if ((!hasPis && !hasCpf) || (!hasDtMarcacao || !hasHrMarcacao)) return ResultService<List<DatabaseAfdIntegModel>?>.Failure("Não possui colunas obrigatórias.");
+
+                int count = 0;
+                while (reader.Read() && count < batchSize)
+                {
+                    lista.Add(new DatabaseAfdIntegModel
+                    {                        
+                        Documento = hasPis ? reader.GetString(reader.GetOrdinal("PIS")) : reader.GetString(reader.GetOrdinal("CPF")),
+                        NSR = hasNsr ? reader.GetString(reader.GetOrdinal("NSR")) : "",
+                        NumREP = hasNumRep ? reader.GetString(reader.GetOrdinal("NumRep")) : "",
+                        DtMarcacao = reader.GetString(reader.GetOrdinal("DataMarcacao")),
+                        HrMarcacao = reader.GetString(reader.GetOrdinal("HoraMarcacao")),
+                        TimeZone = hasTimeZone ? reader.GetString(reader.GetOrdinal("TimeZone")) : ""
+                    });
+
+                    count++;
+                }
+
+                return ResultService<List<DatabaseAfdIntegModel>?>.Success(lista);
+            }
+            catch (Exception ex)
+            {
+                SentrySdk.CaptureException(ex);
+                return ResultService<List<DatabaseAfdIntegModel>?>.Failure(ex.Message);
+            }
+        }
+
+        public static async Task<ResultService> EmpSyncDatabase(string conn, string query, int dbtype)
+        {
+            try
+            {
+                if (!SqlDbTestConnection(conn, dbtype, 1))
+                    return ResultService.Failure("Falha ao conectar no banco de dados!");
+
+                ResultService<List<DatabaseEmpIntegModel>?> dbSync = new();
+
+                if (dbtype == 0)
+                {
+                    dbSync = EmpExecQuerySql(conn, query);
+                }
+                else
+                {
+                    dbSync = EmpExecQueryOracle(conn, query);
+                }
+
+                if (!dbSync.IsSuccess || dbSync.Value == null) return ResultService.Failure(dbSync.ErrorMessage);
+
+
+                var options = new RestClientOptions("https://app-api.example");
+                
+                var client = new RestClient(options);
+                var request = new RestRequest("api/zenroza/DbEmployee");
+                request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
+
+                request.AddBody(dbSync.Value);
+
+                var response = await client.PostAsync(request);
+
+                if (response.IsSuccessStatusCode) return ResultService.Success();
+
+                return ResultService.Failure(request.ToString());
+            }
+            catch(Exception ex)
+            {
+                SentrySdk.CaptureException(ex);
+                return ResultService.Failure(ex.Message);
+            }
+        }
+
+        private static ResultService<List<DatabaseEmpIntegModel>?> EmpExecQuerySql(string conn, string query)
+        {
+            try
+            {
+                const int batchSize = 1000;
+
+                using var connexion = new SqlConnection(conn);
+                connexion.Open();
+                using var cmd = new SqlCommand(query, connexion);
+                using var dr = cmd.ExecuteReader();
+
+                if (!dr.HasRows)
+                    return ResultService<List<DatabaseEmpIntegModel>?>.Failure("Não foi encontrada linhas para processamento.");
+
+                var hasFirstName = ExistColumn(dr, "FirstName");
+                var hasLastName = ExistColumn(dr, "LastName");
+                var hasFullName = ExistColumn(dr, "FullName");
+                var hasEmail = ExistColumn(dr, "Email");
+                var hasEmployerVAT = ExistColumn(dr, "EmployerVAT");
+
+                if (!hasFirstName || !hasLastName || !hasFullName || !hasEmail || !hasEmployerVAT) return ResultService<List<DatabaseEmpIntegModel>?>.Failure("Não possui colunas obrigatórias.");
+
+
+                var lista = new List<DatabaseEmpIntegModel?>();
+                int count = 0;
+                while (dr.Read() && count < batchSize)
+                {
+                    lista.Add(new DatabaseEmpIntegModel
+                    {
+                        FirstName = dr.GetString(dr.GetOrdinal("FirstName")),
+                        LastName = dr.GetString(dr.GetOrdinal("LastName")),
+
+                        MiddleName = ExistColumn(dr, "MiddleName") ? dr.GetString(dr.GetOrdinal("MiddleName")) : null,
+                        NickName = ExistColumn(dr, "NickName") ? dr.GetString(dr.GetOrdinal("NickName")) : null,
+                        ActivateApp = ExistColumn(dr, "ActivateApp") ? dr.GetBoolean(dr.GetOrdinal("ActivateApp")) : null,
+
+                        EmployeeNumber = ExistColumn(dr, "EmployeeNumber") ? dr.GetString(dr.GetOrdinal("EmployeeNumber")) : null,
+                        FullName = dr.GetString(dr.GetOrdinal("FullName")),
+                        ManagerNumber = ExistColumn(dr, "ManagerNumber") ? dr.GetString(dr.GetOrdinal("ManagerNumber")) : null,
+                        ManagerFullName = ExistColumn(dr, "ManagerFullName") ? dr.GetString(dr.GetOrdinal("ManagerFullName")) : null,
+                        Email = dr.GetString(dr.GetOrdinal("Email")),
+
+                        EmployerImportRef = ExistColumn(dr, "EmployerImportRef") ? dr.GetString(dr.GetOrdinal("EmployerImportRef")) : null,
+                        EmployerVAT = dr.GetString(dr.GetOrdinal("EmployerVAT")),
+                        EmployerName = ExistColumn(dr, "EmployerName") ? dr.GetString(dr.GetOrdinal("EmployerName")) : null,
+
+                        NeedAttendance = ExistColumn(dr, "NeedAttendance") ? dr.GetBoolean(dr.GetOrdinal("NeedAttendance")) : null,
+                        Department = ExistColumn(dr, "Department") ? dr.GetString(dr.GetOrdinal("Department")) : null,
+                        AttendanceRule = ExistColumn(dr, "AttendanceRule") ? dr.GetString(dr.GetOrdinal("AttendanceRule")) : null,
+                        LocalHoliday = ExistColumn(dr, "LocalHoliday") ? dr.GetString(dr.GetOrdinal("LocalHoliday")) : null,
+                        AccessLevel = ExistColumn(dr, "AccessLevel") ? dr.GetString(dr.GetOrdinal("AccessLevel")) : null,
+                        ManagerRestricted = ExistColumn(dr, "ManagerRestricted") ? dr.GetBoolean(dr.GetOrdinal("ManagerRestricted")) : null,
+                        LicenseType = ExistColumn(dr, "LicenseType") ? dr.GetString(dr.GetOrdinal("LicenseType")) : null,
+                        TimeZone = ExistColumn(dr, "TimeZone") ? dr.GetString(dr.GetOrdinal("TimeZone")) : null,
+                        OnlyAttendance = ExistColumn(dr, "OnlyAttendance") ? dr.GetBoolean(dr.GetOrdinal("OnlyAttendance")) : null,
+
+                        AdmissionDate = ExistColumn(dr, "AdmissionDate") ? dr.GetDateTime(dr.GetOrdinal("AdmissionDate")) : null,
+                        StatusEmployeeID = ExistColumn(dr, "StatusEmployeeID") ? dr.GetInt32(dr.GetOrdinal("StatusEmployeeID")) : null,
+                        TerminationDate = ExistColumn(dr, "TerminationDate") ? dr.GetDateTime(dr.GetOrdinal("TerminationDate")) : null,
+
+                        PersonalDocument = ExistColumn(dr, "PersonalDocument") ? dr.GetString(dr.GetOrdinal("PersonalDocument")) : null,
+                        SocialSecurity = ExistColumn(dr, "SocialSecurity") ? dr.GetString(dr.GetOrdinal("SocialSecurity")) : null,
+                        WorkDocument = ExistColumn(dr, "WorkDocument") ? dr.GetString(dr.GetOrdinal("WorkDocument")) : null,
+                        Gender = ExistColumn(dr, "Gender") ? dr.GetString(dr.GetOrdinal("Gender")) : null,
+                        JobTitle = ExistColumn(dr, "JobTitle") ? dr.GetString(dr.GetOrdinal("JobTitle")) : null,
+                        BirthDate = ExistColumn(dr, "BirthDate") ? dr.GetDateTime(dr.GetOrdinal("BirthDate")) : null,
+
+                        PhoneNumber = ExistColumn(dr, "PhoneNumber") ? dr.GetString(dr.GetOrdinal("PhoneNumber")) : null,
+                        MobileNumber = ExistColumn(dr, "MobileNumber") ? dr.GetString(dr.GetOrdinal("MobileNumber")) : null,
+                        Address1 = ExistColumn(dr, "Address1") ? dr.GetString(dr.GetOrdinal("Address1")) : null,
+                        Address2 = ExistColumn(dr, "Address2") ? dr.GetString(dr.GetOrdinal("Address2")) : null,
+                        AddressNumber = ExistColumn(dr, "AddressNumber") ? dr.GetString(dr.GetOrdinal("AddressNumber")) : null,
+                        Region = ExistColumn(dr, "Region") ? dr.GetString(dr.GetOrdinal("Region")) : null,
+                        City = ExistColumn(dr, "City") ? dr.GetString(dr.GetOrdinal("City")) : null,
+                        State = ExistColumn(dr, "State") ? dr.GetString(dr.GetOrdinal("State")) : null,
+                        ZipCode = ExistColumn(dr, "ZipCode") ? dr.GetString(dr.GetOrdinal("ZipCode")) : null,
+                        Country = ExistColumn(dr, "Country") ? dr.GetString(dr.GetOrdinal("Country")) : null
+                    });
+
+                    count++;
+                }
+
+                return ResultService<List<DatabaseEmpIntegModel>?>.Success(lista);
+            }
+            catch (Exception ex)
+            {
+                SentrySdk.CaptureException(ex);
+                return ResultService<List<DatabaseEmpIntegModel>?>.Failure(ex.Message);
+            }
+        }
+
+        private static ResultService<List<DatabaseEmpIntegModel>?> EmpExecQueryOracle(string conn, string query)
+        {
+            try
+            {
+                var lista = new List<DatabaseEmpIntegModel?>();
+                const int batchSize = 1000;
+
+                using var conexion = new OracleConnection(conn);
+                conexion.Open();
+                using var comando = new OracleCommand(query, conexion);
+                using var reader = comando.ExecuteReader();
+
+                if(!reader.HasRows) 
+                    return ResultService<List<DatabaseEmpIntegModel>?>.Failure("Não foi encontrada linhas para processamento.");
+
+                var hasFirstName = ExistColumn(reader, "FirstName");
+                var hasLastName = ExistColumn(reader, "LastName");
+                var hasFullName = ExistColumn(reader, "FullName");
+                var hasEmail = ExistColumn(reader, "Email");
+                var hasEmployerImportRef = ExistColumn(reader, "EmployerImportRef");
+
+                if (!hasFirstName || !hasLastName || !hasFullName || !hasEmail || !hasEmployerImportRef) return ResultService<List<DatabaseEmpIntegModel>?>.Failure("Não possui colunas obrigatórias.");
+
+                int count = 0;
+                while (reader.Read() && count < batchSize)
+                {
+                    lista.Add(new DatabaseEmpIntegModel
+                    {
+                        // Campos principais (sempre presentes)
+                        FirstName = reader.GetString(reader.GetOrdinal("FirstName")),
+                        LastName = reader.GetString(reader.GetOrdinal("LastName")),
+                        FullName = reader.GetString(reader.GetOrdinal("FullName")),
+                        Email = reader.GetString(reader.GetOrdinal("Email")),
+                        EmployerImportRef = reader.GetString(reader.GetOrdinal("EmployerImportRef")),
+
+                        // Campos opcionais
+                        EmployeeNumber = ExistColumn(reader, "EmployeeNumber") ? reader.GetString(reader.GetOrdinal("EmployeeNumber")) : "",
+                        ActivateApp = (ExistColumn(reader, "ActivateApp") ? reader.GetBoolean(reader.GetOrdinal("ActivateApp")) : false),
+                        PersonalDocument = ExistColumn(reader, "PersonalDocument") ? reader.GetString(reader.GetOrdinal("PersonalDocument")) : "",
+                        SocialSecurity = ExistColumn(reader, "SocialSecurity") ? reader.GetString(reader.GetOrdinal("SocialSecurity")) : ""
+                    });
+
+                    count++;
+                }
+
+                return ResultService<List<DatabaseEmpIntegModel>?>.Success(lista);
+            }
+            catch (Exception ex)
+            {
+                SentrySdk.CaptureException(ex);
+                return ResultService<List<DatabaseEmpIntegModel>?>.Failure(ex.Message);
+            }
+        }
+
+        public static async Task<ResultService> JustSyncDatabase(string conn, string query, int dbtype)
+        {
+            try
+            {
+                if (!SqlDbTestConnection(conn, dbtype, 1))
+                    return ResultService.Failure("Falha ao conectar no banco de dados!");
+
+                ResultService<List<DatabaseJustIntegModel>?> dbSync = new();
+
+                if (dbtype == 0)
+                {
+                    dbSync = JustExecQuerySql(conn, query);
+                }
+                else
+                {
+                    dbSync = JustExecQueryOracle(conn, query);
+                }
+
+                if (!dbSync.IsSuccess || dbSync.Value == null) return ResultService.Failure(dbSync.ErrorMessage);
+
+                var options = new RestClientOptions("https://app-api.example");
+
+                var client = new RestClient(options);
+                var request = new RestRequest("api/zenroza/DbJustifation");
+                request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
+
+                request.AddBody(dbSync.Value);
+
+                var response = await client.PostAsync(request);
+
+                if (response.IsSuccessStatusCode) 
+                    return ResultService.Success();
+
+                return ResultService.Failure(request.ToString());
+
+            }
+            catch (Exception ex)
+            {
+                SentrySdk.CaptureException(ex);
+                return ResultService.Failure(ex.Message);
+            }
+        }
+
+        private static ResultService<List<DatabaseJustIntegModel>?> JustExecQuerySql(string conn, string query)
+        {
+            try
+            {
+                const int batchSize = 1000;
+
+                using var connexion = new SqlConnection(conn);
+                connexion.Open();
+                using var cmd = new SqlCommand(query, connexion);
+                using var dr = cmd.ExecuteReader();
+
+                if (!dr.HasRows)
+                    return ResultService<List<DatabaseJustIntegModel>?>.Failure("Não foi encontrada linhas para processamento.");
+
+                var hasEmployeeNumber = ExistColumn(dr, "EmployeeNumber");
+                var hasFromDate = ExistColumn(dr, "FromDate");
+                var hasToDate = ExistColumn(dr, "ToDate");
+
+                if (!hasEmployeeNumber || !hasFromDate || !hasToDate) return ResultService<List<DatabaseJustIntegModel>?>.Failure("Não possui colunas obrigatórias.");
+
+
+                var lista = new List<DatabaseJustIntegModel?>();
+                int count = 0;
+                while (dr.Read() && count < batchSize)
+                {
+                    lista.Add(new DatabaseJustIntegModel
+                    {
+                        EmployeeNumber = dr.GetString(dr.GetOrdinal("EmployeeNumber")),
+                        EmployerImportRef = ExistColumn(dr, "EmployerImportRef") ? dr.GetString(dr.GetOrdinal("EmployerImportRef")) : "",
+                        FromDate = dr.GetDateTime(dr.GetOrdinal("FromDate")),
+                        ToDate = dr.GetDateTime(dr.GetOrdinal("ToDate")),
+                        AllowanceTypeCode = ExistColumn(dr, "AllowanceTypeCode") ? dr.GetString(dr.GetOrdinal("AllowanceTypeCode")) : "",
+                        AllowanceHours = ExistColumn(dr, "AllowanceHours") ? dr.GetString(dr.GetOrdinal("AllowanceHours")) : "",
+                        AllowanceNote = ExistColumn(dr, "AllowanceNote") ? dr.GetString(dr.GetOrdinal("AllowanceNote")) : "",
+                    });
+
+                    count++;
+                }
+
+                return ResultService<List<DatabaseJustIntegModel>?>.Success(lista);
+            }
+            catch (Exception ex)
+            {
+                SentrySdk.CaptureException(ex);
+                return ResultService<List<DatabaseJustIntegModel>?>.Failure(ex.Message);
+            }
+
+        }
+
+        private static ResultService<List<DatabaseJustIntegModel>?> JustExecQueryOracle(string conn, string query)
+        {
+            try
+            {
+                var lista = new List<DatabaseJustIntegModel?>();
+                const int batchSize = 1000;
+
+                using var conexion = new OracleConnection(conn);
+                conexion.Open();
+                using var comando = new OracleCommand(query, conexion);
+                using var reader = comando.ExecuteReader();
+                
+                if (!reader.HasRows)
+                    return ResultService<List<DatabaseJustIntegModel>?>.Failure("Não foi encontrada linhas para processamento.");
+
+                var hasEmployeeNumber = ExistColumn(reader, "EmployeeNumber");
+                var hasFromDate = ExistColumn(reader, "FromDate");
+                var hasToDate = ExistColumn(reader, "ToDate");
+
+                if (!hasEmployeeNumber || !hasFromDate || !hasToDate) return ResultService<List<DatabaseJustIntegModel>?>.Failure("Não possui colunas obrigatórias.");
+
+                int count = 0;
+                while (reader.Read() && count < batchSize)
+                {
+                    lista.Add(new DatabaseJustIntegModel
+                    {
+                        EmployeeNumber = reader.GetString(reader.GetOrdinal("EmployeeNumber")),
+                        EmployerImportRef = ExistColumn(reader, "EmployerImportRef") ? reader.GetString(reader.GetOrdinal("EmployerImportRef")) : "",
+                        FromDate = reader.GetDateTime(reader.GetOrdinal("FromDate")),
+                        ToDate = reader.GetDateTime(reader.GetOrdinal("ToDate")),
+                        AllowanceTypeCode = ExistColumn(reader, "AllowanceTypeCode") ? reader.GetString(reader.GetOrdinal("AllowanceTypeCode")) : "",
+                        AllowanceHours = ExistColumn(reader, "AllowanceHours") ? reader.GetString(reader.GetOrdinal("AllowanceHours")) : "",
+                        AllowanceNote = ExistColumn(reader, "AllowanceNote") ? reader.GetString(reader.GetOrdinal("AllowanceNote")) : "",
+                    });
+
+                    count++;
+                }
+
+                return ResultService<List<DatabaseJustIntegModel>?>.Success(lista);
+            }
+            catch (Exception ex)
+            {
+                SentrySdk.CaptureException(ex);
+                return ResultService<List<DatabaseJustIntegModel>?>.Failure(ex.Message);
+            }
+        }
+
+        static bool ExistColumn(SqlDataReader dataReader, string columnName)
+        {
+            return dataReader.GetSchemaTable().Rows.Cast<System.Data.DataRow>().Any(row => row["ColumnName"].ToString().Equals(columnName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        static bool ExistColumn(OracleDataReader dataReader, string columnName)
+        {
+            for (int i = 0; i < dataReader.FieldCount; i++)
+            {
+                if (dataReader.GetName(i).Equals(columnName, StringComparison.OrdinalIgnoreCase))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZenroZa.Models
+{
+    internal class FaceInfoModel
+    {
+        public int Token { get; set; }
+        public int Total { get; set; }
+    }
+}

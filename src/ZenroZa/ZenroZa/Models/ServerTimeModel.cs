@@ -1,0 +1,9 @@
+using System;
+
+namespace ZenroZa.Models
+{
+    internal class ServerTimeModel
+    {
+        public DateTime DateTime { get; set; }
+    }
+}
