@@ -216,7 +216,6 @@ namespace ZenroZa
             // 
             txtToken.Location = new Point(338, 18);
             txtToken.Name = "txtToken";
-            txtToken.PlaceholderText = "Insira do token de autenticação";
             txtToken.Size = new Size(293, 23);
             txtToken.TabIndex = 22;
             // 
@@ -421,6 +420,7 @@ namespace ZenroZa
             chkEmployeeNumberIsPK.Text = "Matrícula é chave primária";
             chkEmployeeNumberIsPK.TextAlign = ContentAlignment.MiddleCenter;
             chkEmployeeNumberIsPK.UseVisualStyleBackColor = true;
+            chkEmployeeNumberIsPK.CheckedChanged += chkEmployeeNumberIsPK_CheckedChanged;
             // 
             // lblAccessTwoEmployeesImport
             // 
@@ -788,6 +788,7 @@ namespace ZenroZa
             btnDbAfdTest.TabIndex = 60;
             btnDbAfdTest.Text = "Testar Sincronização";
             btnDbAfdTest.UseVisualStyleBackColor = true;
+            btnDbAfdTest.Click += btnDbAfdTest_Click;
             // 
             // label9
             // 
@@ -826,6 +827,7 @@ namespace ZenroZa
             ckAfdDatabase.TabIndex = 56;
             ckAfdDatabase.Text = "Utilizar Banco de Dados?";
             ckAfdDatabase.UseVisualStyleBackColor = true;
+            ckAfdDatabase.CheckedChanged += ckAfdDatabase_CheckedChanged;
             // 
             // txtAfdDbQuery
             // 
@@ -866,6 +868,7 @@ namespace ZenroZa
             btnAfdDbQuery.TabIndex = 52;
             btnAfdDbQuery.Text = "Testar SQL";
             btnAfdDbQuery.UseVisualStyleBackColor = true;
+            btnAfdDbQuery.Click += btnAfdDbQuery_Click;
             // 
             // label3
             // 
@@ -884,6 +887,7 @@ namespace ZenroZa
             btnAfdDbConnection.TabIndex = 50;
             btnAfdDbConnection.Text = "Testar Conexão";
             btnAfdDbConnection.UseVisualStyleBackColor = true;
+            btnAfdDbConnection.Click += btnAfdDbConnection_Click;
             // 
             // label2
             // 
@@ -943,6 +947,7 @@ namespace ZenroZa
             btnDbEmpTest.TabIndex = 62;
             btnDbEmpTest.Text = "Testar Sincronização";
             btnDbEmpTest.UseVisualStyleBackColor = true;
+            btnDbEmpTest.Click += btnDbEmpTest_Click;
             // 
             // label10
             // 
@@ -971,6 +976,7 @@ namespace ZenroZa
             btnEmpDbQuery.TabIndex = 58;
             btnEmpDbQuery.Text = "Testar SQL";
             btnEmpDbQuery.UseVisualStyleBackColor = true;
+            btnEmpDbQuery.Click += btnEmpDbQuery_Click;
             // 
             // label7
             // 
@@ -990,6 +996,7 @@ namespace ZenroZa
             ckEmpDatabase.TabIndex = 56;
             ckEmpDatabase.Text = "Utilizar Banco de Dados?";
             ckEmpDatabase.UseVisualStyleBackColor = true;
+            ckEmpDatabase.CheckedChanged += ckEmpDatabase_CheckedChanged;
             // 
             // txtEmpDbQuery
             // 
@@ -1048,6 +1055,7 @@ namespace ZenroZa
             btnEmpDbConnection.TabIndex = 50;
             btnEmpDbConnection.Text = "Testar Conexão";
             btnEmpDbConnection.UseVisualStyleBackColor = true;
+            btnEmpDbConnection.Click += btnEmpDbConnection_Click;
             // 
             // label8
             // 

@@ -8,16 +8,13 @@ using System.Net.Mail;
 using System.Net.NetworkInformation;
 using System.Net.Security;
 using System.Windows.Forms;
-using MachinesProtocols = ZenroZa.Services.MachinesProtocols;
 using Task = System.Threading.Tasks.Task;
-using ZenroZa.ProtocolsAdapters;
 using RestSharp;
 using System.Collections.Generic;
 using ZenroZa.Models;
 using System.Text.Json;
 using ZenroZa.Services;
 using System.Runtime.CompilerServices;
-using ZenroZa.Utilities;
 
 namespace ZenroZa
 {

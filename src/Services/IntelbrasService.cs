@@ -226,7 +226,7 @@ namespace ZenroZa.Services
             var request = new RestRequest("FaceInfoManager.cgi?action=add", Method.Post);
             request.RequestFormat = DataFormat.Json;
 
-            string imgRefUrl = $"https://{Constants.Storage}.blob.core.windows.net/img-{ConfigService.Instance.Config.CompanyID}/" +
+            string imgRefUrl = $"{Constants.StorageUrl}/img-{ConfigService.Instance.Config.CompanyID}/" +
                 $"avatars/employeeid-{employee.EmployeeID}/{employee.Reference}";
 
             var localApp = Path.Combine(Application.StartupPath, "cache");
@@ -385,7 +385,7 @@ namespace ZenroZa.Services
                 // Build API URL with time parameters
                 var baseUrl = $"recordFinder.cgi?action=find&name=AccessControlCardRec&StartTime={startTimestamp}&EndTime={endTimestamp}";
 
-                var client = new RestClient(new RestClientOptions($"http://{device.IP}/cgi-bin")
+                var client = new RestClient(new RestClientOptions($"http://{DevicesService.GetDeviceIp(device)}/cgi-bin")
                 {
                     Authenticator = new DigestAuthenticator(device.Username, device.Password)
                 });
@@ -463,7 +463,7 @@ namespace ZenroZa.Services
 
         public static async Task<ResultService<string>> GetEventImage(DeviceModel device, AttendanceIntelbras attendance)
         {
-            var client = new RestClient(new RestClientOptions($"http://{device.IP}/cgi-bin")
+            var client = new RestClient(new RestClientOptions($"http://{DevicesService.GetDeviceIp(device)}/cgi-bin")
             {
                 Authenticator = new DigestAuthenticator(device.Username, device.Password)
             });

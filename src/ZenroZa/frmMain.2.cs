@@ -216,7 +216,7 @@ namespace ZenroZa
 
             request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
             request.AddHeader("EMPNUMBERISPK", ConfigService.Instance.Config.EmployeeNumberIsPK);
-            request.AddFile("file", filePath, ContentType: "multipart/form-data");
+            request.AddFile("file", filePath, contentType: "multipart/form-data");
 
             // Envia a requisição
             var response = await client.ExecuteAsync(request);
@@ -257,7 +257,7 @@ namespace ZenroZa
             // Move o arquivo
             try
             {
-                File.Move(filePath, destinationFilePath, true);
+                File.Copy(filePath, destinationFilePath, true); File.Delete(filePath);
             }
             catch (Exception ex)
             {
@@ -268,7 +268,7 @@ namespace ZenroZa
 
         private async Task SendReferenceToApiAsync(string filePath)
         {
-            var client = new RestClient("https://app-api.zentrix.example");
+            var client = new RestClient(Constants.EndpointV2);
             var request = new RestRequest("api/zenroza/SaveReference", Method.Post);
 
             request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
@@ -308,7 +308,7 @@ namespace ZenroZa
             var request = new RestRequest("v1/zenroza/UploadAFD", Method.Post);
 
             request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
-            request.AddFile("file", filePath, ContentType: "multipart/form-data");
+            request.AddFile("file", filePath, contentType: "multipart/form-data");
 
             // Envia a requisição
             var response = await client.ExecuteAsync(request);
@@ -342,7 +342,7 @@ namespace ZenroZa
             // Move o arquivo
             try
             {
-                File.Move(filePath, destinationFilePath, true);
+                File.Copy(filePath, destinationFilePath, true); File.Delete(filePath);
             }
             catch (Exception ex)
             {
@@ -479,7 +479,7 @@ namespace ZenroZa
 
                     // Salva o arquivo no caminho desejado
                     string fullPath = Path.Combine(ConfigService.Instance.Config.Folders.AFD, filename);
-                    await File.WriteAllTextAsync(fullPath, content);
+                    File.WriteAllText(fullPath, content);
 
                     AddLog($"Arquivo salvo: '{fullPath}'", false, true);
                 }
@@ -743,7 +743,7 @@ namespace ZenroZa
 
         private async Task recurringDevices(bool isAutoUpdate = false)
         {
-            await UpdateAllDevices(false);
+            await UpdateAllDevices(isAutoUpdate);
         }
 
         private async Task RecurringAFDAsync(bool isAutoDownload = false)

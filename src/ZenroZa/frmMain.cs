@@ -630,7 +630,7 @@ namespace ZenroZa
 
             var dateTimeNow = serverTime.Value;
 
-            double offset = (double)DevicesService.GetDeviceOffset(device);
+            double offset = DevicesService.GetDeviceOffset(device).Value;
             dateTimeNow = dateTimeNow.AddHours(offset);
 
             //Coloca o Horario

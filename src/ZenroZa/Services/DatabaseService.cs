@@ -128,7 +128,7 @@ namespace ZenroZa.Services
 
                 for (int i = 0; i < numReg; i++)
                 {
-                    var client = new RestClient("https://app-api.example");
+                    var client = new RestClient(Helpers.Constants.EndpointV2);
                     var request = new RestRequest("api/zenroza/DbAfd");
                     request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
 
@@ -291,7 +291,7 @@ namespace ZenroZa.Services
                 if (!dbSync.IsSuccess || dbSync.Value == null) return ResultService.Failure(dbSync.ErrorMessage);
 
 
-                var options = new RestClientOptions("https://app-api.example");
+                var options = new RestClientOptions(Helpers.Constants.EndpointV2);
                 
                 var client = new RestClient(options);
                 var request = new RestRequest("api/zenroza/DbEmployee");
@@ -477,7 +477,7 @@ namespace ZenroZa.Services
 
                 if (!dbSync.IsSuccess || dbSync.Value == null) return ResultService.Failure(dbSync.ErrorMessage);
 
-                var options = new RestClientOptions("https://app-api.example");
+                var options = new RestClientOptions(Helpers.Constants.EndpointV2);
 
                 var client = new RestClient(options);
                 var request = new RestRequest("api/zenroza/DbJustifation");

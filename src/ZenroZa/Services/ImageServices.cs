@@ -61,7 +61,7 @@ namespace ZenroZa.Services
                     if (!response.IsSuccessStatusCode)
                         return ResultService<string>.Failure("Erro ao baixar imagem: " + response.ReasonPhrase);
 
-                    await using var fs = new FileStream(cachedImagePath, FileMode.Create, FileAccess.Write, FileShare.None);
+                    using var fs = new FileStream(cachedImagePath, FileMode.Create, FileAccess.Write, FileShare.None);
                     await response.Content.CopyToAsync(fs);
                 }
 
@@ -84,7 +84,7 @@ namespace ZenroZa.Services
                 if (!response.IsSuccessStatusCode)
                     return null;
 
-                await using var inputStream = await response.Content.ReadAsStreamAsync();
+                using var inputStream = await response.Content.ReadAsStreamAsync();
                 using var ms = new MemoryStream();
 
                 await inputStream.CopyToAsync(ms);

@@ -2,7 +2,7 @@ namespace ZenroZa.Services
 {
     public static class TaskSchedulerService
     {
-        private static System.Timers.Timer? recurringTimer;
+        private static readonly List<System.Timers.Timer> recurringTimers = new();
         private static System.Threading.Timer? dailyTimer;
 
         public static event Action<string>? TaskExecuted;
@@ -15,24 +15,25 @@ namespace ZenroZa.Services
                 return;
             }
 
-            recurringTimer = new System.Timers.Timer(interval.TotalMilliseconds);
+            var recurringTimer = new System.Timers.Timer(interval.TotalMilliseconds);
             recurringTimer.Elapsed += (sender, e) =>
             {
                 task();
             };
             recurringTimer.Start();
+            recurringTimers.Add(recurringTimer);
 
             OnTaskExecuted($"Tarefa automática de {taskName} iniciada em {DateTime.Now}");
         }
 
         public static void StopRecurringTask()
         {
-            if (recurringTimer != null)
+            foreach (var recurringTimer in recurringTimers)
             {
                 recurringTimer.Stop();
                 recurringTimer.Dispose();
-                recurringTimer = null;
             }
+            recurringTimers.Clear();
         }
 
         public static void ScheduleDailyTask(string timeOfDay, Action task)

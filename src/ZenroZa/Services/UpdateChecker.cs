@@ -9,7 +9,7 @@ namespace ZenroZa.Services
 {
     public static class UpdateChecker
     {
-        private const string UpdateUrl = "https://downloads.example/docs/latest.json";
+        private static readonly string UpdateUrl = Environment.GetEnvironmentVariable("ZENROZA_UPDATE_URL") ?? "https://downloads.example/docs/latest.json";
 
         public static async Task CheckForUpdatesAsync()
         {
