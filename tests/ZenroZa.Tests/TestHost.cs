@@ -137,6 +137,9 @@ namespace ZenroZa.Tests
                 }
                 finally
                 {
+                    // the program has one form for its whole life; here each test's form leaves the scheduler's event
+                    if (ui.Form != null)
+                        typeof(TaskSchedulerService).GetEvent("TaskExecuted").RemoveEventHandler(null, Delegate.CreateDelegate(typeof(Action<string>), ui.Form, "AddLogTask"));
                     ui.Form?.Dispose();
                     done.Set();
                 }
