@@ -459,8 +459,6 @@ namespace ZenroZa
                     }
                 }
 
-                SetLastNSR(employerID, afdResponse.LastNSR);
-
                 // Verifica se é a parte do arquivo (Content-Type: text/plain e filename)
                 if (part.Contains("Content-Type: text/plain") && part.Contains("Content-Disposition: attachment; filename="))
                 {
@@ -484,6 +482,8 @@ namespace ZenroZa
                     AddLog($"Arquivo salvo: '{fullPath}'", false, true);
                 }
             }
+
+            SetLastNSR(employerID, afdResponse.LastNSR);
         }
 
         private void SetLastNSR(int employerID, int NSR)

@@ -494,6 +494,9 @@ namespace ZenroZa
         private async Task LoadEmployeesAsync(DeviceModel device)
         {
             employees = await GetEmployeesAsync(device.DeviceID);
+            employeesUpdate = new List<EmployeesModel>();
+            employeesReference = new List<EmployeesModel>();
+            employeesDelete = new List<EmployeeChangeModel>();
 
             if (employees.Count == 0)
                 return;

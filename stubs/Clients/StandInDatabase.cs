@@ -41,6 +41,7 @@ namespace ZenroZa.Stubs
         public bool GetBoolean(int ordinal) => reader.GetBoolean(ordinal);
         public DateTime GetDateTime(int ordinal) => reader.GetDateTime(ordinal);
         public int GetInt32(int ordinal) => reader.GetInt32(ordinal);
+        public bool IsDBNull(int ordinal) => reader.IsDBNull(ordinal);
         public DataTable GetSchemaTable() => reader.GetSchemaTable();
         public void Dispose() => reader.Dispose();
     }

@@ -104,6 +104,35 @@ namespace ZenroZa.Tests
         }
 
         [Fact]
+        public void Synchronization_sends_every_row_in_blocks_of_1000_and_takes_nulls_in_optional_columns()
+        {
+            TestHost.FreshConfig();
+            const string rows = " FROM seq_1_to_1500 ORDER BY seq DESC";
+            const string afd = "SELECT '011122233344' AS PIS, NULL AS NSR, DATE_FORMAT(DATE_ADD('2026-12-01', INTERVAL seq MINUTE), '%Y-%m-%d') AS DataMarcacao, " +
+                               "DATE_FORMAT(DATE_ADD('2026-12-01', INTERVAL seq MINUTE), '%H:%i:%s') AS HoraMarcacao" + rows;
+            var before = new[] { "DbAfd", "DbEmployee", "DbJustifation" }.ToDictionary(r => r, r => TestHost.Cloud.Received("api/zenroza/" + r).Count);
+            Ui.Run(async ui =>
+            {
+                // Oracle
+                Assert.True((await DatabaseService.AfdSyncDatabase(TestHost.DbConn, afd, 1)).IsSuccess);
+                Assert.True((await DatabaseService.AfdSyncDatabase(TestHost.DbConn, afd, 1)).IsSuccess);
+                Assert.True((await DatabaseService.JustSyncDatabase(TestHost.DbConn,
+                    "SELECT CONCAT('E', seq) AS EmployeeNumber, TIMESTAMP('2026-12-03') AS FromDate, TIMESTAMP('2026-12-04') AS ToDate, NULL AS AllowanceNote" + rows, 1)).IsSuccess);
+                // SQL Server
+                Assert.True((await DatabaseService.EmpSyncDatabase(TestHost.DbConn,
+                    "SELECT CONCAT('N', seq) AS FirstName, 'T' AS LastName, CONCAT('N', seq, ' T') AS FullName, 'n@exemplo.com' AS Email, '12345678000190' AS EmployerVAT, NULL AS MiddleName" + rows, 0)).IsSuccess);
+            }, withForm: false);
+
+            var sent = before.ToDictionary(b => b.Key, b => TestHost.Cloud.Received("api/zenroza/" + b.Key).Skip(b.Value).Select(r => JArray.Parse(r.Body)).ToList());
+            // oldest first, then only what is not older than the last date sent (less two minutes)
+            Assert.Equal(new[] { 1000, 500, 3 }, sent["DbAfd"].Select(b => b.Count));
+            Assert.Equal("00:01:00", (string)sent["DbAfd"][0][0].Get("HrMarcacao"));
+            Assert.Equal("", (string)sent["DbAfd"][0][0].Get("NSR"));
+            Assert.Equal(new[] { 1000, 500 }, sent["DbEmployee"].Select(b => b.Count));
+            Assert.Equal(new[] { 1000, 500 }, sent["DbJustifation"].Select(b => b.Count));
+        }
+
+        [Fact]
         public void Failed_connections_and_empty_queries_are_reported()
         {
             TestHost.FreshConfig();

@@ -1,3 +1,4 @@
+using System.Reflection;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using ZenroZa.Helpers;
@@ -66,11 +67,35 @@ namespace ZenroZa.Tests
         }
 
         [Fact]
+        public void A_device_without_employees_gets_no_deletions_left_from_the_device_before()
+        {
+            TestHost.FreshConfig();
+            var recepcao = TestHost.Devices[1];
+            recepcao.Device.Users["103"] = "Carla Dias";
+            Ui.Run(async ui =>
+            {
+                await ui.Loaded();
+                // what the device synced before left to delete
+                typeof(frmMain).GetField("employeesDelete", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .SetValue(ui.Form, new List<EmployeeChangeModel> { new EmployeeChangeModel { EmployeeID = 103 } });
+                // a device the cloud lists no employees for, at Recepção's address
+                await ui.Call("UpdateDevice", new DeviceModel
+                {
+                    DeviceID = 99, Title = "Sem colaboradores", IP = "127.0.0.1", Port = recepcao.Device.Port,
+                    Username = recepcao.Device.Username, Password = recepcao.Device.Password, LastSynced = DateTime.Now
+                });
+                Assert.Contains("Nenhum cadastro precisou ser excluído", ui.Log);
+            });
+            Assert.Contains("103", recepcao.Device.Users.Keys);
+        }
+
+        [Fact]
         public void Device_offsets_are_read_as_time_spans_or_hours()
         {
             Assert.Equal(-3, DevicesService.GetDeviceOffset(new DeviceModel { TimeZoneOffset = "-03:00:00" }).Value);
             Assert.Equal(-3, DevicesService.GetDeviceOffset(new DeviceModel()).Value);
             Assert.Equal(5.5, DevicesService.GetDeviceOffset(new DeviceModel { TimeZoneOffset = "5.5" }).Value);
+            Assert.Equal(-3, DevicesService.GetDeviceOffset(new DeviceModel { TimeZoneOffset = "-3" }).Value);
             Assert.False(DevicesService.GetDeviceOffset(new DeviceModel { TimeZoneOffset = "Brasília" }).IsSuccess);
         }
 

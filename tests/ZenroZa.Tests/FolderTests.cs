@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using ZenroZa.Models;
 using ZenroZa.Services;
 
 namespace ZenroZa.Tests
@@ -29,6 +30,20 @@ namespace ZenroZa.Tests
             Assert.Equal(TestHost.Seed.Employers[0].AfdLines, File.ReadAllLines(Path.Combine(config.Folders.AFD, files[0])).Where(l => l != ""));
             var employers = JObject.Parse(TestHost.SavedConfig())["Employers"];
             Assert.Equal(new[] { 3, 7 }, employers.Select(e => (int)e["LastNSR"]));
+        }
+
+        [Fact]
+        public void An_AFD_file_that_cannot_be_written_leaves_the_last_NSR_as_it_was()
+        {
+            var config = TestHost.FreshConfig();
+            config.Employers = new List<EmployersModel> { new EmployersModel { EmployerID = 10 } };
+            ConfigService.Save(config);
+            // a folder where the downloaded file should go: writing it fails
+            Directory.CreateDirectory(Path.Combine(config.Folders.AFD, "AFD_12345678000190_000000003.txt"));
+
+            Ui.Run(async ui => await Assert.ThrowsAnyAsync<Exception>(() => ui.Call("GetAFDAsync", 10, null)));
+
+            Assert.Equal(0, (int)JObject.Parse(TestHost.SavedConfig())["Employers"][0]["LastNSR"]);
         }
 
         [Fact]

@@ -22,7 +22,8 @@ namespace ZenroZa.Tests
                 ui.Form.WindowState = FormWindowState.Minimized;
                 await Ui.Until(() => !ui.Form.Visible, 10);
                 Assert.True(tray.Visible);
-                await Ui.Until(() => !OnScreen(), 10);
+                // the balloon tip, also named ZenroZa, stays on screen for about 10 s
+                await Ui.Until(() => !OnScreen(), 30);
 
                 await ui.Call("trayIcon_MouseDoubleClick", tray, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
                 await Ui.Until(OnScreen, 10);

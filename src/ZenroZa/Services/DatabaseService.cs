@@ -190,11 +190,11 @@ namespace ZenroZa.Services
                     lista.Add(new DatabaseAfdIntegModel
                     {
                         Documento = hasPis ? dr.GetString(dr.GetOrdinal("PIS")) : dr.GetString(dr.GetOrdinal("CPF")),
-                        NSR = hasNsr ? dr.GetString(dr.GetOrdinal("NSR")) : "",
-                        NumREP = hasNumRep ? dr.GetString(dr.GetOrdinal("NumRep")) : "",
+                        NSR = hasNsr && !dr.IsDBNull(dr.GetOrdinal("NSR")) ? dr.GetString(dr.GetOrdinal("NSR")) : "",
+                        NumREP = hasNumRep && !dr.IsDBNull(dr.GetOrdinal("NumRep")) ? dr.GetString(dr.GetOrdinal("NumRep")) : "",
                         DtMarcacao = dr.GetString(dr.GetOrdinal("DataMarcacao")),
                         HrMarcacao = dr.GetString(dr.GetOrdinal("HoraMarcacao")),
-                        TimeZone = hasTimeZone ? dr.GetString(dr.GetOrdinal("TimeZone")) : "",
+                        TimeZone = hasTimeZone && !dr.IsDBNull(dr.GetOrdinal("TimeZone")) ? dr.GetString(dr.GetOrdinal("TimeZone")) : "",
                     });
                 }
 
@@ -246,20 +246,26 @@ namespace ZenroZa.Services
                 if ((!hasPis && !hasCpf) || (!hasDtMarcacao || !hasHrMarcacao)) return ResultService<List<DatabaseAfdIntegModel>?>.Failure("Não possui colunas obrigatórias.");
 
                 int count = 0;
-                while (reader.Read() && count < batchSize)
+                while (reader.Read())
                 {
                     lista.Add(new DatabaseAfdIntegModel
                     {                        
                         Documento = hasPis ? reader.GetString(reader.GetOrdinal("PIS")) : reader.GetString(reader.GetOrdinal("CPF")),
-                        NSR = hasNsr ? reader.GetString(reader.GetOrdinal("NSR")) : "",
-                        NumREP = hasNumRep ? reader.GetString(reader.GetOrdinal("NumRep")) : "",
+                        NSR = hasNsr && !reader.IsDBNull(reader.GetOrdinal("NSR")) ? reader.GetString(reader.GetOrdinal("NSR")) : "",
+                        NumREP = hasNumRep && !reader.IsDBNull(reader.GetOrdinal("NumRep")) ? reader.GetString(reader.GetOrdinal("NumRep")) : "",
                         DtMarcacao = reader.GetString(reader.GetOrdinal("DataMarcacao")),
                         HrMarcacao = reader.GetString(reader.GetOrdinal("HoraMarcacao")),
-                        TimeZone = hasTimeZone ? reader.GetString(reader.GetOrdinal("TimeZone")) : ""
+                        TimeZone = hasTimeZone && !reader.IsDBNull(reader.GetOrdinal("TimeZone")) ? reader.GetString(reader.GetOrdinal("TimeZone")) : ""
                     });
 
                     count++;
                 }
+
+                var filtro = ConfigService.Instance.Config.DatabaseInfo?.AfdLastDate;
+                lista = lista
+                    .OrderBy(r => DateTime.ParseExact($"{r.DtMarcacao} {r.HrMarcacao}", "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture))
+                    .Where(r => filtro == null || DateTime.ParseExact($"{r.DtMarcacao} {r.HrMarcacao}", "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) >= filtro.Value.AddMinutes(-2))
+                    .ToList();
 
                 return ResultService<List<DatabaseAfdIntegModel>?>.Success(lista);
             }
@@ -294,16 +300,19 @@ namespace ZenroZa.Services
                 var options = new RestClientOptions(Helpers.Constants.EndpointV2);
                 
                 var client = new RestClient(options);
-                var request = new RestRequest("api/zenroza/DbEmployee");
-                request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
+                for (int i = 0; i < dbSync.Value.Count; i += 1000)
+                {
+                    var request = new RestRequest("api/zenroza/DbEmployee");
+                    request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
 
-                request.AddBody(dbSync.Value);
+                    request.AddBody(dbSync.Value.Skip(i).Take(1000)); // bloco de 1000
 
-                var response = await client.PostAsync(request);
+                    var response = await client.PostAsync(request);
 
-                if (response.IsSuccessStatusCode) return ResultService.Success();
+                    if (!response.IsSuccessStatusCode) return ResultService.Failure(request.ToString());
+                }
 
-                return ResultService.Failure(request.ToString());
+                return ResultService.Success();
             }
             catch(Exception ex)
             {
@@ -337,58 +346,58 @@ namespace ZenroZa.Services
 
                 var lista = new List<DatabaseEmpIntegModel?>();
                 int count = 0;
-                while (dr.Read() && count < batchSize)
+                while (dr.Read())
                 {
                     lista.Add(new DatabaseEmpIntegModel
                     {
                         FirstName = dr.GetString(dr.GetOrdinal("FirstName")),
                         LastName = dr.GetString(dr.GetOrdinal("LastName")),
 
-                        MiddleName = ExistColumn(dr, "MiddleName") ? dr.GetString(dr.GetOrdinal("MiddleName")) : null,
-                        NickName = ExistColumn(dr, "NickName") ? dr.GetString(dr.GetOrdinal("NickName")) : null,
-                        ActivateApp = ExistColumn(dr, "ActivateApp") ? dr.GetBoolean(dr.GetOrdinal("ActivateApp")) : null,
+                        MiddleName = ExistColumn(dr, "MiddleName") && !dr.IsDBNull(dr.GetOrdinal("MiddleName")) ? dr.GetString(dr.GetOrdinal("MiddleName")) : null,
+                        NickName = ExistColumn(dr, "NickName") && !dr.IsDBNull(dr.GetOrdinal("NickName")) ? dr.GetString(dr.GetOrdinal("NickName")) : null,
+                        ActivateApp = ExistColumn(dr, "ActivateApp") && !dr.IsDBNull(dr.GetOrdinal("ActivateApp")) ? dr.GetBoolean(dr.GetOrdinal("ActivateApp")) : null,
 
-                        EmployeeNumber = ExistColumn(dr, "EmployeeNumber") ? dr.GetString(dr.GetOrdinal("EmployeeNumber")) : null,
+                        EmployeeNumber = ExistColumn(dr, "EmployeeNumber") && !dr.IsDBNull(dr.GetOrdinal("EmployeeNumber")) ? dr.GetString(dr.GetOrdinal("EmployeeNumber")) : null,
                         FullName = dr.GetString(dr.GetOrdinal("FullName")),
-                        ManagerNumber = ExistColumn(dr, "ManagerNumber") ? dr.GetString(dr.GetOrdinal("ManagerNumber")) : null,
-                        ManagerFullName = ExistColumn(dr, "ManagerFullName") ? dr.GetString(dr.GetOrdinal("ManagerFullName")) : null,
+                        ManagerNumber = ExistColumn(dr, "ManagerNumber") && !dr.IsDBNull(dr.GetOrdinal("ManagerNumber")) ? dr.GetString(dr.GetOrdinal("ManagerNumber")) : null,
+                        ManagerFullName = ExistColumn(dr, "ManagerFullName") && !dr.IsDBNull(dr.GetOrdinal("ManagerFullName")) ? dr.GetString(dr.GetOrdinal("ManagerFullName")) : null,
                         Email = dr.GetString(dr.GetOrdinal("Email")),
 
-                        EmployerImportRef = ExistColumn(dr, "EmployerImportRef") ? dr.GetString(dr.GetOrdinal("EmployerImportRef")) : null,
+                        EmployerImportRef = ExistColumn(dr, "EmployerImportRef") && !dr.IsDBNull(dr.GetOrdinal("EmployerImportRef")) ? dr.GetString(dr.GetOrdinal("EmployerImportRef")) : null,
                         EmployerVAT = dr.GetString(dr.GetOrdinal("EmployerVAT")),
-                        EmployerName = ExistColumn(dr, "EmployerName") ? dr.GetString(dr.GetOrdinal("EmployerName")) : null,
+                        EmployerName = ExistColumn(dr, "EmployerName") && !dr.IsDBNull(dr.GetOrdinal("EmployerName")) ? dr.GetString(dr.GetOrdinal("EmployerName")) : null,
 
-                        NeedAttendance = ExistColumn(dr, "NeedAttendance") ? dr.GetBoolean(dr.GetOrdinal("NeedAttendance")) : null,
-                        Department = ExistColumn(dr, "Department") ? dr.GetString(dr.GetOrdinal("Department")) : null,
-                        AttendanceRule = ExistColumn(dr, "AttendanceRule") ? dr.GetString(dr.GetOrdinal("AttendanceRule")) : null,
-                        LocalHoliday = ExistColumn(dr, "LocalHoliday") ? dr.GetString(dr.GetOrdinal("LocalHoliday")) : null,
-                        AccessLevel = ExistColumn(dr, "AccessLevel") ? dr.GetString(dr.GetOrdinal("AccessLevel")) : null,
-                        ManagerRestricted = ExistColumn(dr, "ManagerRestricted") ? dr.GetBoolean(dr.GetOrdinal("ManagerRestricted")) : null,
-                        LicenseType = ExistColumn(dr, "LicenseType") ? dr.GetString(dr.GetOrdinal("LicenseType")) : null,
-                        TimeZone = ExistColumn(dr, "TimeZone") ? dr.GetString(dr.GetOrdinal("TimeZone")) : null,
-                        OnlyAttendance = ExistColumn(dr, "OnlyAttendance") ? dr.GetBoolean(dr.GetOrdinal("OnlyAttendance")) : null,
+                        NeedAttendance = ExistColumn(dr, "NeedAttendance") && !dr.IsDBNull(dr.GetOrdinal("NeedAttendance")) ? dr.GetBoolean(dr.GetOrdinal("NeedAttendance")) : null,
+                        Department = ExistColumn(dr, "Department") && !dr.IsDBNull(dr.GetOrdinal("Department")) ? dr.GetString(dr.GetOrdinal("Department")) : null,
+                        AttendanceRule = ExistColumn(dr, "AttendanceRule") && !dr.IsDBNull(dr.GetOrdinal("AttendanceRule")) ? dr.GetString(dr.GetOrdinal("AttendanceRule")) : null,
+                        LocalHoliday = ExistColumn(dr, "LocalHoliday") && !dr.IsDBNull(dr.GetOrdinal("LocalHoliday")) ? dr.GetString(dr.GetOrdinal("LocalHoliday")) : null,
+                        AccessLevel = ExistColumn(dr, "AccessLevel") && !dr.IsDBNull(dr.GetOrdinal("AccessLevel")) ? dr.GetString(dr.GetOrdinal("AccessLevel")) : null,
+                        ManagerRestricted = ExistColumn(dr, "ManagerRestricted") && !dr.IsDBNull(dr.GetOrdinal("ManagerRestricted")) ? dr.GetBoolean(dr.GetOrdinal("ManagerRestricted")) : null,
+                        LicenseType = ExistColumn(dr, "LicenseType") && !dr.IsDBNull(dr.GetOrdinal("LicenseType")) ? dr.GetString(dr.GetOrdinal("LicenseType")) : null,
+                        TimeZone = ExistColumn(dr, "TimeZone") && !dr.IsDBNull(dr.GetOrdinal("TimeZone")) ? dr.GetString(dr.GetOrdinal("TimeZone")) : null,
+                        OnlyAttendance = ExistColumn(dr, "OnlyAttendance") && !dr.IsDBNull(dr.GetOrdinal("OnlyAttendance")) ? dr.GetBoolean(dr.GetOrdinal("OnlyAttendance")) : null,
 
-                        AdmissionDate = ExistColumn(dr, "AdmissionDate") ? dr.GetDateTime(dr.GetOrdinal("AdmissionDate")) : null,
-                        StatusEmployeeID = ExistColumn(dr, "StatusEmployeeID") ? dr.GetInt32(dr.GetOrdinal("StatusEmployeeID")) : null,
-                        TerminationDate = ExistColumn(dr, "TerminationDate") ? dr.GetDateTime(dr.GetOrdinal("TerminationDate")) : null,
+                        AdmissionDate = ExistColumn(dr, "AdmissionDate") && !dr.IsDBNull(dr.GetOrdinal("AdmissionDate")) ? dr.GetDateTime(dr.GetOrdinal("AdmissionDate")) : null,
+                        StatusEmployeeID = ExistColumn(dr, "StatusEmployeeID") && !dr.IsDBNull(dr.GetOrdinal("StatusEmployeeID")) ? dr.GetInt32(dr.GetOrdinal("StatusEmployeeID")) : null,
+                        TerminationDate = ExistColumn(dr, "TerminationDate") && !dr.IsDBNull(dr.GetOrdinal("TerminationDate")) ? dr.GetDateTime(dr.GetOrdinal("TerminationDate")) : null,
 
-                        PersonalDocument = ExistColumn(dr, "PersonalDocument") ? dr.GetString(dr.GetOrdinal("PersonalDocument")) : null,
-                        SocialSecurity = ExistColumn(dr, "SocialSecurity") ? dr.GetString(dr.GetOrdinal("SocialSecurity")) : null,
-                        WorkDocument = ExistColumn(dr, "WorkDocument") ? dr.GetString(dr.GetOrdinal("WorkDocument")) : null,
-                        Gender = ExistColumn(dr, "Gender") ? dr.GetString(dr.GetOrdinal("Gender")) : null,
-                        JobTitle = ExistColumn(dr, "JobTitle") ? dr.GetString(dr.GetOrdinal("JobTitle")) : null,
-                        BirthDate = ExistColumn(dr, "BirthDate") ? dr.GetDateTime(dr.GetOrdinal("BirthDate")) : null,
+                        PersonalDocument = ExistColumn(dr, "PersonalDocument") && !dr.IsDBNull(dr.GetOrdinal("PersonalDocument")) ? dr.GetString(dr.GetOrdinal("PersonalDocument")) : null,
+                        SocialSecurity = ExistColumn(dr, "SocialSecurity") && !dr.IsDBNull(dr.GetOrdinal("SocialSecurity")) ? dr.GetString(dr.GetOrdinal("SocialSecurity")) : null,
+                        WorkDocument = ExistColumn(dr, "WorkDocument") && !dr.IsDBNull(dr.GetOrdinal("WorkDocument")) ? dr.GetString(dr.GetOrdinal("WorkDocument")) : null,
+                        Gender = ExistColumn(dr, "Gender") && !dr.IsDBNull(dr.GetOrdinal("Gender")) ? dr.GetString(dr.GetOrdinal("Gender")) : null,
+                        JobTitle = ExistColumn(dr, "JobTitle") && !dr.IsDBNull(dr.GetOrdinal("JobTitle")) ? dr.GetString(dr.GetOrdinal("JobTitle")) : null,
+                        BirthDate = ExistColumn(dr, "BirthDate") && !dr.IsDBNull(dr.GetOrdinal("BirthDate")) ? dr.GetDateTime(dr.GetOrdinal("BirthDate")) : null,
 
-                        PhoneNumber = ExistColumn(dr, "PhoneNumber") ? dr.GetString(dr.GetOrdinal("PhoneNumber")) : null,
-                        MobileNumber = ExistColumn(dr, "MobileNumber") ? dr.GetString(dr.GetOrdinal("MobileNumber")) : null,
-                        Address1 = ExistColumn(dr, "Address1") ? dr.GetString(dr.GetOrdinal("Address1")) : null,
-                        Address2 = ExistColumn(dr, "Address2") ? dr.GetString(dr.GetOrdinal("Address2")) : null,
-                        AddressNumber = ExistColumn(dr, "AddressNumber") ? dr.GetString(dr.GetOrdinal("AddressNumber")) : null,
-                        Region = ExistColumn(dr, "Region") ? dr.GetString(dr.GetOrdinal("Region")) : null,
-                        City = ExistColumn(dr, "City") ? dr.GetString(dr.GetOrdinal("City")) : null,
-                        State = ExistColumn(dr, "State") ? dr.GetString(dr.GetOrdinal("State")) : null,
-                        ZipCode = ExistColumn(dr, "ZipCode") ? dr.GetString(dr.GetOrdinal("ZipCode")) : null,
-                        Country = ExistColumn(dr, "Country") ? dr.GetString(dr.GetOrdinal("Country")) : null
+                        PhoneNumber = ExistColumn(dr, "PhoneNumber") && !dr.IsDBNull(dr.GetOrdinal("PhoneNumber")) ? dr.GetString(dr.GetOrdinal("PhoneNumber")) : null,
+                        MobileNumber = ExistColumn(dr, "MobileNumber") && !dr.IsDBNull(dr.GetOrdinal("MobileNumber")) ? dr.GetString(dr.GetOrdinal("MobileNumber")) : null,
+                        Address1 = ExistColumn(dr, "Address1") && !dr.IsDBNull(dr.GetOrdinal("Address1")) ? dr.GetString(dr.GetOrdinal("Address1")) : null,
+                        Address2 = ExistColumn(dr, "Address2") && !dr.IsDBNull(dr.GetOrdinal("Address2")) ? dr.GetString(dr.GetOrdinal("Address2")) : null,
+                        AddressNumber = ExistColumn(dr, "AddressNumber") && !dr.IsDBNull(dr.GetOrdinal("AddressNumber")) ? dr.GetString(dr.GetOrdinal("AddressNumber")) : null,
+                        Region = ExistColumn(dr, "Region") && !dr.IsDBNull(dr.GetOrdinal("Region")) ? dr.GetString(dr.GetOrdinal("Region")) : null,
+                        City = ExistColumn(dr, "City") && !dr.IsDBNull(dr.GetOrdinal("City")) ? dr.GetString(dr.GetOrdinal("City")) : null,
+                        State = ExistColumn(dr, "State") && !dr.IsDBNull(dr.GetOrdinal("State")) ? dr.GetString(dr.GetOrdinal("State")) : null,
+                        ZipCode = ExistColumn(dr, "ZipCode") && !dr.IsDBNull(dr.GetOrdinal("ZipCode")) ? dr.GetString(dr.GetOrdinal("ZipCode")) : null,
+                        Country = ExistColumn(dr, "Country") && !dr.IsDBNull(dr.GetOrdinal("Country")) ? dr.GetString(dr.GetOrdinal("Country")) : null
                     });
 
                     count++;
@@ -427,7 +436,7 @@ namespace ZenroZa.Services
                 if (!hasFirstName || !hasLastName || !hasFullName || !hasEmail || !hasEmployerImportRef) return ResultService<List<DatabaseEmpIntegModel>?>.Failure("Não possui colunas obrigatórias.");
 
                 int count = 0;
-                while (reader.Read() && count < batchSize)
+                while (reader.Read())
                 {
                     lista.Add(new DatabaseEmpIntegModel
                     {
@@ -439,10 +448,10 @@ namespace ZenroZa.Services
                         EmployerImportRef = reader.GetString(reader.GetOrdinal("EmployerImportRef")),
 
                         // Campos opcionais
-                        EmployeeNumber = ExistColumn(reader, "EmployeeNumber") ? reader.GetString(reader.GetOrdinal("EmployeeNumber")) : "",
-                        ActivateApp = (ExistColumn(reader, "ActivateApp") ? reader.GetBoolean(reader.GetOrdinal("ActivateApp")) : false),
-                        PersonalDocument = ExistColumn(reader, "PersonalDocument") ? reader.GetString(reader.GetOrdinal("PersonalDocument")) : "",
-                        SocialSecurity = ExistColumn(reader, "SocialSecurity") ? reader.GetString(reader.GetOrdinal("SocialSecurity")) : ""
+                        EmployeeNumber = ExistColumn(reader, "EmployeeNumber") && !reader.IsDBNull(reader.GetOrdinal("EmployeeNumber")) ? reader.GetString(reader.GetOrdinal("EmployeeNumber")) : "",
+                        ActivateApp = (ExistColumn(reader, "ActivateApp") && !reader.IsDBNull(reader.GetOrdinal("ActivateApp")) ? reader.GetBoolean(reader.GetOrdinal("ActivateApp")) : false),
+                        PersonalDocument = ExistColumn(reader, "PersonalDocument") && !reader.IsDBNull(reader.GetOrdinal("PersonalDocument")) ? reader.GetString(reader.GetOrdinal("PersonalDocument")) : "",
+                        SocialSecurity = ExistColumn(reader, "SocialSecurity") && !reader.IsDBNull(reader.GetOrdinal("SocialSecurity")) ? reader.GetString(reader.GetOrdinal("SocialSecurity")) : ""
                     });
 
                     count++;
@@ -480,17 +489,20 @@ namespace ZenroZa.Services
                 var options = new RestClientOptions(Helpers.Constants.EndpointV2);
 
                 var client = new RestClient(options);
-                var request = new RestRequest("api/zenroza/DbJustifation");
-                request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
+                for (int i = 0; i < dbSync.Value.Count; i += 1000)
+                {
+                    var request = new RestRequest("api/zenroza/DbJustifation");
+                    request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
 
-                request.AddBody(dbSync.Value);
+                    request.AddBody(dbSync.Value.Skip(i).Take(1000)); // bloco de 1000
 
-                var response = await client.PostAsync(request);
+                    var response = await client.PostAsync(request);
 
-                if (response.IsSuccessStatusCode) 
-                    return ResultService.Success();
+                    if (!response.IsSuccessStatusCode) 
+                        return ResultService.Failure(request.ToString());
+                }
 
-                return ResultService.Failure(request.ToString());
+                return ResultService.Success();
 
             }
             catch (Exception ex)
@@ -523,17 +535,17 @@ namespace ZenroZa.Services
 
                 var lista = new List<DatabaseJustIntegModel?>();
                 int count = 0;
-                while (dr.Read() && count < batchSize)
+                while (dr.Read())
                 {
                     lista.Add(new DatabaseJustIntegModel
                     {
                         EmployeeNumber = dr.GetString(dr.GetOrdinal("EmployeeNumber")),
-                        EmployerImportRef = ExistColumn(dr, "EmployerImportRef") ? dr.GetString(dr.GetOrdinal("EmployerImportRef")) : "",
+                        EmployerImportRef = ExistColumn(dr, "EmployerImportRef") && !dr.IsDBNull(dr.GetOrdinal("EmployerImportRef")) ? dr.GetString(dr.GetOrdinal("EmployerImportRef")) : "",
                         FromDate = dr.GetDateTime(dr.GetOrdinal("FromDate")),
                         ToDate = dr.GetDateTime(dr.GetOrdinal("ToDate")),
-                        AllowanceTypeCode = ExistColumn(dr, "AllowanceTypeCode") ? dr.GetString(dr.GetOrdinal("AllowanceTypeCode")) : "",
-                        AllowanceHours = ExistColumn(dr, "AllowanceHours") ? dr.GetString(dr.GetOrdinal("AllowanceHours")) : "",
-                        AllowanceNote = ExistColumn(dr, "AllowanceNote") ? dr.GetString(dr.GetOrdinal("AllowanceNote")) : "",
+                        AllowanceTypeCode = ExistColumn(dr, "AllowanceTypeCode") && !dr.IsDBNull(dr.GetOrdinal("AllowanceTypeCode")) ? dr.GetString(dr.GetOrdinal("AllowanceTypeCode")) : "",
+                        AllowanceHours = ExistColumn(dr, "AllowanceHours") && !dr.IsDBNull(dr.GetOrdinal("AllowanceHours")) ? dr.GetString(dr.GetOrdinal("AllowanceHours")) : "",
+                        AllowanceNote = ExistColumn(dr, "AllowanceNote") && !dr.IsDBNull(dr.GetOrdinal("AllowanceNote")) ? dr.GetString(dr.GetOrdinal("AllowanceNote")) : "",
                     });
 
                     count++;
@@ -571,17 +583,17 @@ namespace ZenroZa.Services
                 if (!hasEmployeeNumber || !hasFromDate || !hasToDate) return ResultService<List<DatabaseJustIntegModel>?>.Failure("Não possui colunas obrigatórias.");
 
                 int count = 0;
-                while (reader.Read() && count < batchSize)
+                while (reader.Read())
                 {
                     lista.Add(new DatabaseJustIntegModel
                     {
                         EmployeeNumber = reader.GetString(reader.GetOrdinal("EmployeeNumber")),
-                        EmployerImportRef = ExistColumn(reader, "EmployerImportRef") ? reader.GetString(reader.GetOrdinal("EmployerImportRef")) : "",
+                        EmployerImportRef = ExistColumn(reader, "EmployerImportRef") && !reader.IsDBNull(reader.GetOrdinal("EmployerImportRef")) ? reader.GetString(reader.GetOrdinal("EmployerImportRef")) : "",
                         FromDate = reader.GetDateTime(reader.GetOrdinal("FromDate")),
                         ToDate = reader.GetDateTime(reader.GetOrdinal("ToDate")),
-                        AllowanceTypeCode = ExistColumn(reader, "AllowanceTypeCode") ? reader.GetString(reader.GetOrdinal("AllowanceTypeCode")) : "",
-                        AllowanceHours = ExistColumn(reader, "AllowanceHours") ? reader.GetString(reader.GetOrdinal("AllowanceHours")) : "",
-                        AllowanceNote = ExistColumn(reader, "AllowanceNote") ? reader.GetString(reader.GetOrdinal("AllowanceNote")) : "",
+                        AllowanceTypeCode = ExistColumn(reader, "AllowanceTypeCode") && !reader.IsDBNull(reader.GetOrdinal("AllowanceTypeCode")) ? reader.GetString(reader.GetOrdinal("AllowanceTypeCode")) : "",
+                        AllowanceHours = ExistColumn(reader, "AllowanceHours") && !reader.IsDBNull(reader.GetOrdinal("AllowanceHours")) ? reader.GetString(reader.GetOrdinal("AllowanceHours")) : "",
+                        AllowanceNote = ExistColumn(reader, "AllowanceNote") && !reader.IsDBNull(reader.GetOrdinal("AllowanceNote")) ? reader.GetString(reader.GetOrdinal("AllowanceNote")) : "",
                     });
 
                     count++;

@@ -87,7 +87,7 @@ namespace ZenroZa.Services
             {
                 var offset = device.TimeZoneOffset ?? "-03:00:00";
 
-                if (TimeSpan.TryParse(offset.Trim(), out var offsetTimeSpan))
+                if (offset.Contains(":") && TimeSpan.TryParse(offset.Trim(), out var offsetTimeSpan))
                 {
                     return ResultService<double>.Success(offsetTimeSpan.TotalHours);
                 }

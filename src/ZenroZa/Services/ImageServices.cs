@@ -85,7 +85,7 @@ namespace ZenroZa.Services
                     return null;
 
                 using var inputStream = await response.Content.ReadAsStreamAsync();
-                using var ms = new MemoryStream();
+                var ms = new MemoryStream();
 
                 await inputStream.CopyToAsync(ms);
                 ms.Position = 0;
@@ -98,7 +98,7 @@ namespace ZenroZa.Services
                     return null;
 
                 using var fs = new FileStream(pathOrUrl, FileMode.Open, FileAccess.Read, FileShare.Read);
-                using var ms = new MemoryStream();
+                var ms = new MemoryStream();
 
                 await fs.CopyToAsync(ms);
                 ms.Position = 0;

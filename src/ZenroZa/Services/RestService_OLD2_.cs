@@ -293,11 +293,12 @@ namespace ZenroZa.Services
             }
         }
 
-        public static async Task<ResultService> UploadAttendanceImageAsync(string filePath, int employeeID)
+        public static async Task<ResultService> UploadAttendanceImageAsync(string filePath, int employeeID, string endpoint)
         {
 
-            var request = new RestRequest("", Method.Post);
+            var request = new RestRequest(endpoint, Method.Post);
             request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
+            request.AddParameter("EmployeeID", employeeID);
             request.AddFile("file", filePath, "image/jpeg");
 
             try
