@@ -225,7 +225,6 @@ namespace ZenroZa.Services
             try
             {
                 var lista = new List<DatabaseAfdIntegModel?>();
-                const int batchSize = 1000;
 
                 using var conexion = new OracleConnection(conn);
                 conexion.Open();
@@ -245,7 +244,6 @@ namespace ZenroZa.Services
 
                 if ((!hasPis && !hasCpf) || (!hasDtMarcacao || !hasHrMarcacao)) return ResultService<List<DatabaseAfdIntegModel>?>.Failure("Não possui colunas obrigatórias.");
 
-                int count = 0;
                 while (reader.Read())
                 {
                     lista.Add(new DatabaseAfdIntegModel
@@ -257,8 +255,6 @@ namespace ZenroZa.Services
                         HrMarcacao = reader.GetString(reader.GetOrdinal("HoraMarcacao")),
                         TimeZone = hasTimeZone && !reader.IsDBNull(reader.GetOrdinal("TimeZone")) ? reader.GetString(reader.GetOrdinal("TimeZone")) : ""
                     });
-
-                    count++;
                 }
 
                 var filtro = ConfigService.Instance.Config.DatabaseInfo?.AfdLastDate;
@@ -325,8 +321,6 @@ namespace ZenroZa.Services
         {
             try
             {
-                const int batchSize = 1000;
-
                 using var connexion = new SqlConnection(conn);
                 connexion.Open();
                 using var cmd = new SqlCommand(query, connexion);
@@ -345,7 +339,6 @@ namespace ZenroZa.Services
 
 
                 var lista = new List<DatabaseEmpIntegModel?>();
-                int count = 0;
                 while (dr.Read())
                 {
                     lista.Add(new DatabaseEmpIntegModel
@@ -399,8 +392,6 @@ namespace ZenroZa.Services
                         ZipCode = ExistColumn(dr, "ZipCode") && !dr.IsDBNull(dr.GetOrdinal("ZipCode")) ? dr.GetString(dr.GetOrdinal("ZipCode")) : null,
                         Country = ExistColumn(dr, "Country") && !dr.IsDBNull(dr.GetOrdinal("Country")) ? dr.GetString(dr.GetOrdinal("Country")) : null
                     });
-
-                    count++;
                 }
 
                 return ResultService<List<DatabaseEmpIntegModel>?>.Success(lista);
@@ -417,7 +408,6 @@ namespace ZenroZa.Services
             try
             {
                 var lista = new List<DatabaseEmpIntegModel?>();
-                const int batchSize = 1000;
 
                 using var conexion = new OracleConnection(conn);
                 conexion.Open();
@@ -435,7 +425,6 @@ namespace ZenroZa.Services
 
                 if (!hasFirstName || !hasLastName || !hasFullName || !hasEmail || !hasEmployerImportRef) return ResultService<List<DatabaseEmpIntegModel>?>.Failure("Não possui colunas obrigatórias.");
 
-                int count = 0;
                 while (reader.Read())
                 {
                     lista.Add(new DatabaseEmpIntegModel
@@ -453,8 +442,6 @@ namespace ZenroZa.Services
                         PersonalDocument = ExistColumn(reader, "PersonalDocument") && !reader.IsDBNull(reader.GetOrdinal("PersonalDocument")) ? reader.GetString(reader.GetOrdinal("PersonalDocument")) : "",
                         SocialSecurity = ExistColumn(reader, "SocialSecurity") && !reader.IsDBNull(reader.GetOrdinal("SocialSecurity")) ? reader.GetString(reader.GetOrdinal("SocialSecurity")) : ""
                     });
-
-                    count++;
                 }
 
                 return ResultService<List<DatabaseEmpIntegModel>?>.Success(lista);
@@ -516,8 +503,6 @@ namespace ZenroZa.Services
         {
             try
             {
-                const int batchSize = 1000;
-
                 using var connexion = new SqlConnection(conn);
                 connexion.Open();
                 using var cmd = new SqlCommand(query, connexion);
@@ -534,7 +519,6 @@ namespace ZenroZa.Services
 
 
                 var lista = new List<DatabaseJustIntegModel?>();
-                int count = 0;
                 while (dr.Read())
                 {
                     lista.Add(new DatabaseJustIntegModel
@@ -547,8 +531,6 @@ namespace ZenroZa.Services
                         AllowanceHours = ExistColumn(dr, "AllowanceHours") && !dr.IsDBNull(dr.GetOrdinal("AllowanceHours")) ? dr.GetString(dr.GetOrdinal("AllowanceHours")) : "",
                         AllowanceNote = ExistColumn(dr, "AllowanceNote") && !dr.IsDBNull(dr.GetOrdinal("AllowanceNote")) ? dr.GetString(dr.GetOrdinal("AllowanceNote")) : "",
                     });
-
-                    count++;
                 }
 
                 return ResultService<List<DatabaseJustIntegModel>?>.Success(lista);
@@ -566,7 +548,6 @@ namespace ZenroZa.Services
             try
             {
                 var lista = new List<DatabaseJustIntegModel?>();
-                const int batchSize = 1000;
 
                 using var conexion = new OracleConnection(conn);
                 conexion.Open();
@@ -582,7 +563,6 @@ namespace ZenroZa.Services
 
                 if (!hasEmployeeNumber || !hasFromDate || !hasToDate) return ResultService<List<DatabaseJustIntegModel>?>.Failure("Não possui colunas obrigatórias.");
 
-                int count = 0;
                 while (reader.Read())
                 {
                     lista.Add(new DatabaseJustIntegModel
@@ -595,8 +575,6 @@ namespace ZenroZa.Services
                         AllowanceHours = ExistColumn(reader, "AllowanceHours") && !reader.IsDBNull(reader.GetOrdinal("AllowanceHours")) ? reader.GetString(reader.GetOrdinal("AllowanceHours")) : "",
                         AllowanceNote = ExistColumn(reader, "AllowanceNote") && !reader.IsDBNull(reader.GetOrdinal("AllowanceNote")) ? reader.GetString(reader.GetOrdinal("AllowanceNote")) : "",
                     });
-
-                    count++;
                 }
 
                 return ResultService<List<DatabaseJustIntegModel>?>.Success(lista);
