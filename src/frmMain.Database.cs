@@ -98,7 +98,7 @@ namespace ZenroZa
         private async void btnDbEmpTest_Click(object sender, EventArgs e) =>
             await LogDbSyncAsync("colaboradores", DatabaseService.EmpSyncDatabase(txtEmpDbConnection.Text, txtEmpDbQuery.Text, cbEmpDbType.SelectedIndex));
 
-        private async void btnJustEmpTest_Click(object sender, EventArgs e) =>
+        private async void btnDbJustTest_Click(object sender, EventArgs e) =>
             await LogDbSyncAsync("justificativas", DatabaseService.JustSyncDatabase(txtJustDbConnection.Text, txtJustDbQuery.Text, cbJustDbType.SelectedIndex));
 
         private async Task SyncDatabaseAfdAsync()

@@ -38,10 +38,10 @@ namespace ZenroZa
             btnUpload = new Button();
             tabSettings = new TabPage();
             numAFDUploadInterval = new NumericUpDown();
-            label16 = new Label();
+            lblAFDUploadInterval = new Label();
             btnAFDUploadPath = new Button();
             txtAFDUploadPath = new TextBox();
-            lblReferenceUploadAFD = new Label();
+            lblAFDUploadPath = new Label();
             btnReferenceUploadPath = new Button();
             txtReferenceUploadPath = new TextBox();
             lblReferenceUploadPath = new Label();
@@ -97,7 +97,7 @@ namespace ZenroZa
             txtEmpDbConnection = new TextBox();
             tabPage3 = new TabPage();
             panel3 = new Panel();
-            btnJustEmpTest = new Button();
+            btnDbJustTest = new Button();
             label11 = new Label();
             numSyncJust = new NumericUpDown();
             btnJustDbQuery = new Button();
@@ -119,7 +119,7 @@ namespace ZenroZa
             dteStartDate = new DateTimePicker();
             btnUpdateDevicesCbo = new Button();
             lblRecoverEventsFromDevice = new Label();
-            chk = new CheckBox();
+            chkRecoverImages = new CheckBox();
             btnRecoverEvents = new Button();
             cboRecoverEventsFromDevice = new ComboBox();
             progressBar = new ProgressBar();
@@ -470,10 +470,10 @@ namespace ZenroZa
             // tabSettings
             // 
             tabSettings.Controls.Add(numAFDUploadInterval);
-            tabSettings.Controls.Add(label16);
+            tabSettings.Controls.Add(lblAFDUploadInterval);
             tabSettings.Controls.Add(btnAFDUploadPath);
             tabSettings.Controls.Add(txtAFDUploadPath);
-            tabSettings.Controls.Add(lblReferenceUploadAFD);
+            tabSettings.Controls.Add(lblAFDUploadPath);
             tabSettings.Controls.Add(btnVersion);
             tabSettings.Controls.Add(btnReferenceUploadPath);
             tabSettings.Controls.Add(txtReferenceUploadPath);
@@ -511,14 +511,14 @@ namespace ZenroZa
             numAFDUploadInterval.Size = new Size(86, 23);
             numAFDUploadInterval.TabIndex = 24;
             // 
-            // label16
+            // lblAFDUploadInterval
             // 
-            label16.Location = new Point(24, 295);
-            label16.Name = "label16";
-            label16.Size = new Size(150, 23);
-            label16.TabIndex = 23;
-            label16.Text = "Upload de AFD:";
-            label16.TextAlign = ContentAlignment.MiddleLeft;
+            lblAFDUploadInterval.Location = new Point(24, 295);
+            lblAFDUploadInterval.Name = "lblAFDUploadInterval";
+            lblAFDUploadInterval.Size = new Size(150, 23);
+            lblAFDUploadInterval.TabIndex = 23;
+            lblAFDUploadInterval.Text = "Upload de AFD:";
+            lblAFDUploadInterval.TextAlign = ContentAlignment.MiddleLeft;
             // 
             // btnAFDUploadPath
             // 
@@ -537,14 +537,14 @@ namespace ZenroZa
             txtAFDUploadPath.Size = new Size(491, 23);
             txtAFDUploadPath.TabIndex = 21;
             // 
-            // lblReferenceUploadAFD
+            // lblAFDUploadPath
             // 
-            lblReferenceUploadAFD.Location = new Point(24, 138);
-            lblReferenceUploadAFD.Name = "lblReferenceUploadAFD";
-            lblReferenceUploadAFD.Size = new Size(169, 23);
-            lblReferenceUploadAFD.TabIndex = 20;
-            lblReferenceUploadAFD.Text = "Upload do AFD:";
-            lblReferenceUploadAFD.TextAlign = ContentAlignment.MiddleLeft;
+            lblAFDUploadPath.Location = new Point(24, 138);
+            lblAFDUploadPath.Name = "lblAFDUploadPath";
+            lblAFDUploadPath.Size = new Size(169, 23);
+            lblAFDUploadPath.TabIndex = 20;
+            lblAFDUploadPath.Text = "Upload do AFD:";
+            lblAFDUploadPath.TextAlign = ContentAlignment.MiddleLeft;
             // 
             // btnReferenceUploadPath
             // 
@@ -1087,7 +1087,7 @@ namespace ZenroZa
             // panel3
             // 
             panel3.BorderStyle = BorderStyle.FixedSingle;
-            panel3.Controls.Add(btnJustEmpTest);
+            panel3.Controls.Add(btnDbJustTest);
             panel3.Controls.Add(label11);
             panel3.Controls.Add(numSyncJust);
             panel3.Controls.Add(btnJustDbQuery);
@@ -1106,15 +1106,15 @@ namespace ZenroZa
             panel3.Size = new Size(800, 300);
             panel3.TabIndex = 51;
             // 
-            // btnJustEmpTest
+            // btnDbJustTest
             // 
-            btnJustEmpTest.Location = new Point(620, 255);
-            btnJustEmpTest.Name = "btnJustEmpTest";
-            btnJustEmpTest.Size = new Size(160, 25);
-            btnJustEmpTest.TabIndex = 62;
-            btnJustEmpTest.Text = "Testar Sincronização";
-            btnJustEmpTest.UseVisualStyleBackColor = true;
-            btnJustEmpTest.Click += btnJustEmpTest_Click;
+            btnDbJustTest.Location = new Point(620, 255);
+            btnDbJustTest.Name = "btnDbJustTest";
+            btnDbJustTest.Size = new Size(160, 25);
+            btnDbJustTest.TabIndex = 62;
+            btnDbJustTest.Text = "Testar Sincronização";
+            btnDbJustTest.UseVisualStyleBackColor = true;
+            btnDbJustTest.Click += btnDbJustTest_Click;
             // 
             // label11
             // 
@@ -1259,7 +1259,7 @@ namespace ZenroZa
             tabRecoverEvents.Controls.Add(dteStartDate);
             tabRecoverEvents.Controls.Add(btnUpdateDevicesCbo);
             tabRecoverEvents.Controls.Add(lblRecoverEventsFromDevice);
-            tabRecoverEvents.Controls.Add(chk);
+            tabRecoverEvents.Controls.Add(chkRecoverImages);
             tabRecoverEvents.Controls.Add(btnRecoverEvents);
             tabRecoverEvents.Controls.Add(cboRecoverEventsFromDevice);
             tabRecoverEvents.Location = new Point(4, 24);
@@ -1321,16 +1321,16 @@ namespace ZenroZa
             lblRecoverEventsFromDevice.Text = "Recuperar eventos do dispositivo:";
             lblRecoverEventsFromDevice.TextAlign = ContentAlignment.MiddleLeft;
             // 
-            // chk
+            // chkRecoverImages
             // 
-            chk.AutoSize = true;
-            chk.Location = new Point(612, 121);
-            chk.Name = "chk";
-            chk.Size = new Size(127, 19);
-            chk.TabIndex = 30;
-            chk.Text = "Recuperar imagens";
-            chk.UseVisualStyleBackColor = true;
-            chk.Visible = false;
+            chkRecoverImages.AutoSize = true;
+            chkRecoverImages.Location = new Point(612, 121);
+            chkRecoverImages.Name = "chkRecoverImages";
+            chkRecoverImages.Size = new Size(127, 19);
+            chkRecoverImages.TabIndex = 30;
+            chkRecoverImages.Text = "Recuperar imagens";
+            chkRecoverImages.UseVisualStyleBackColor = true;
+            chkRecoverImages.Visible = false;
             // 
             // btnRecoverEvents
             // 

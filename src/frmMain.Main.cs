@@ -24,7 +24,7 @@ namespace ZenroZa
         private DateTimePicker dteStartDate;
         private Button btnUpdateDevicesCbo;
         private Label lblRecoverEventsFromDevice;
-        private CheckBox chk;
+        private CheckBox chkRecoverImages;
         private Button btnRecoverEvents;
         private ComboBox cboRecoverEventsFromDevice;
         private TabPage tabRecoverEvents;
@@ -119,7 +119,7 @@ namespace ZenroZa
         private TextBox txtEmpDbConnection;
         private TabPage tabPage3;
         private Panel panel3;
-        private Button btnJustEmpTest;
+        private Button btnDbJustTest;
         private Label label11;
         private NumericUpDown numSyncJust;
         private Button btnJustDbQuery;
@@ -133,9 +133,9 @@ namespace ZenroZa
         private Button btnJustDbConnection;
         private Label label15;
         private TextBox txtJustDbConnection;
-        private Label lblReferenceUploadAFD;
+        private Label lblAFDUploadPath;
         private NumericUpDown numAFDUploadInterval;
-        private Label label16;
+        private Label lblAFDUploadInterval;
         private Button btnAFDUploadPath;
         private TextBox txtAFDUploadPath;
         private Button btnVersion;
@@ -154,7 +154,7 @@ namespace ZenroZa
             
             TestConnection();
 
-            Shown += MainForm_Shown;
+            Shown += frmMain_Shown;
             TaskSchedulerService.TaskExecuted += AddLogTask;
         }
 
@@ -180,7 +180,7 @@ namespace ZenroZa
             AddLog("Recorrente", false);
         }
 
-        private void MainForm_Shown(object? sender, EventArgs e)
+        private void frmMain_Shown(object? sender, EventArgs e)
         {
             txtToken.Focus();
         }

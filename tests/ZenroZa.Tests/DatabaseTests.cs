@@ -50,7 +50,7 @@ namespace ZenroZa.Tests
         [Theory]
         [InlineData("Afd", "btnAfdDbConnection", "btnAfdDbQuery", "btnDbAfdTest", "SELECT * FROM marcacoes", "api/zenroza/DbAfd", "Documento", "011122233344")]
         [InlineData("Emp", "btnEmpDbConnection", "btnEmpDbQuery", "btnDbEmpTest", "SELECT * FROM colaboradores", "api/zenroza/DbEmployee", "FullName", "Ana Souza")]
-        [InlineData("Just", "btnJustDbConnection", "btnJustDbQuery", "btnJustEmpTest", "SELECT * FROM justificativas", "api/zenroza/DbJustifation", "AllowanceNote", "Atestado médico")]
+        [InlineData("Just", "btnJustDbConnection", "btnJustDbQuery", "btnDbJustTest", "SELECT * FROM justificativas", "api/zenroza/DbJustifation", "AllowanceNote", "Atestado médico")]
         public void Each_database_panel_tests_its_connection_query_and_synchronization(
             string panel, string connectionButton, string queryButton, string syncButton, string query, string route, string field, string firstValue)
         {
