@@ -65,9 +65,9 @@ namespace ZenroZa.Services
                 if (dbtype == 0)
                 {
                     SqlDbTestConnection(conn, dbtype, 1);
-                    using var connexion = new SqlConnection(conn);
-                    connexion.Open();
-                    var cmdSql = new SqlCommand(query, connexion);
+                    using var connection = new SqlConnection(conn);
+                    connection.Open();
+                    var cmdSql = new SqlCommand(query, connection);
                     var dr = cmdSql.ExecuteReader();
                     if (dr.HasRows)
                     {
@@ -82,9 +82,9 @@ namespace ZenroZa.Services
                 else
                 {
                     SqlDbTestConnection(conn, dbtype, 1);
-                    using var connexion = new OracleConnection(conn);
-                    connexion.Open();
-                    var cmdOracle = new OracleCommand(query, connexion);
+                    using var connection = new OracleConnection(conn);
+                    connection.Open();
+                    var cmdOracle = new OracleCommand(query, connection);
                     var dr = cmdOracle.ExecuteReader();
                     if (dr != null)
                     {
@@ -166,9 +166,9 @@ namespace ZenroZa.Services
         {
             try
             {
-                using var connexion = new SqlConnection(conn);
-                connexion.Open();
-                using var cmd = new SqlCommand(query, connexion);
+                using var connection = new SqlConnection(conn);
+                connection.Open();
+                using var cmd = new SqlCommand(query, connection);
                 using var dr = cmd.ExecuteReader();
 
                 if (!dr.HasRows)
@@ -226,10 +226,10 @@ namespace ZenroZa.Services
             {
                 var lista = new List<DatabaseAfdIntegModel?>();
 
-                using var conexion = new OracleConnection(conn);
-                conexion.Open();
-                using var comando = new OracleCommand(query, conexion);
-                using var reader = comando.ExecuteReader();
+                using var connection = new OracleConnection(conn);
+                connection.Open();
+                using var command = new OracleCommand(query, connection);
+                using var reader = command.ExecuteReader();
 
                 if (!reader.HasRows)
                     return ResultService<List<DatabaseAfdIntegModel>?>.Failure("Não foi encontrada linhas para processamento.");
@@ -321,9 +321,9 @@ namespace ZenroZa.Services
         {
             try
             {
-                using var connexion = new SqlConnection(conn);
-                connexion.Open();
-                using var cmd = new SqlCommand(query, connexion);
+                using var connection = new SqlConnection(conn);
+                connection.Open();
+                using var cmd = new SqlCommand(query, connection);
                 using var dr = cmd.ExecuteReader();
 
                 if (!dr.HasRows)
@@ -409,10 +409,10 @@ namespace ZenroZa.Services
             {
                 var lista = new List<DatabaseEmpIntegModel?>();
 
-                using var conexion = new OracleConnection(conn);
-                conexion.Open();
-                using var comando = new OracleCommand(query, conexion);
-                using var reader = comando.ExecuteReader();
+                using var connection = new OracleConnection(conn);
+                connection.Open();
+                using var command = new OracleCommand(query, connection);
+                using var reader = command.ExecuteReader();
 
                 if(!reader.HasRows) 
                     return ResultService<List<DatabaseEmpIntegModel>?>.Failure("Não foi encontrada linhas para processamento.");
@@ -503,9 +503,9 @@ namespace ZenroZa.Services
         {
             try
             {
-                using var connexion = new SqlConnection(conn);
-                connexion.Open();
-                using var cmd = new SqlCommand(query, connexion);
+                using var connection = new SqlConnection(conn);
+                connection.Open();
+                using var cmd = new SqlCommand(query, connection);
                 using var dr = cmd.ExecuteReader();
 
                 if (!dr.HasRows)
@@ -549,10 +549,10 @@ namespace ZenroZa.Services
             {
                 var lista = new List<DatabaseJustIntegModel?>();
 
-                using var conexion = new OracleConnection(conn);
-                conexion.Open();
-                using var comando = new OracleCommand(query, conexion);
-                using var reader = comando.ExecuteReader();
+                using var connection = new OracleConnection(conn);
+                connection.Open();
+                using var command = new OracleCommand(query, connection);
+                using var reader = command.ExecuteReader();
                 
                 if (!reader.HasRows)
                     return ResultService<List<DatabaseJustIntegModel>?>.Failure("Não foi encontrada linhas para processamento.");

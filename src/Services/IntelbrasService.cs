@@ -240,8 +240,8 @@ namespace ZenroZa.Services
 
             string devicePhotoData = result.Value!;
 
-            string jobBody = @$"{{""UserID"":""{employee.EmployeeID}"", ""Info"":{{  ""PhotoData"":[  ""{devicePhotoData}"" ] }}}}";
-            request.AddJsonBody(jobBody);
+            string jsonBody = @$"{{""UserID"":""{employee.EmployeeID}"", ""Info"":{{  ""PhotoData"":[  ""{devicePhotoData}"" ] }}}}";
+            request.AddJsonBody(jsonBody);
             var response = await client.ExecuteAsync(request);
 
             if (response.StatusCode == HttpStatusCode.OK)
@@ -258,13 +258,13 @@ namespace ZenroZa.Services
         {
             var client = new RestClient(Constants.EndPoint);
             var request = new RestRequest($"v1/zenroza/UpdateReferenceAlert", Method.Post);
-            Dictionary<string, object> jobData = new()
+            Dictionary<string, object> body = new()
             {
                 { "EmployeeID", employeeID },
                 { "updateSuccessful", updateSuccessful },
             };
 
-            request.AddJsonBody(jobData);
+            request.AddJsonBody(body);
             request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
 
             var response = await client.ExecuteAsync(request);
