@@ -286,8 +286,7 @@ namespace ZenroZa
                     AddLog(result.ErrorMessage);
                     return;
                 }
-                var deviceGroup = result.Value;
-                DeviceGroup = deviceGroup;
+                DeviceGroup = result.Value;
 
                 AddLog("Grupo: " + DeviceGroup.Title);
                 AddLog("Conexão com sucesso nos serviços em nuvem da TWO");
@@ -576,13 +575,13 @@ namespace ZenroZa
                     return;
                 }
 
-                var Devices = result.Value;
+                var devices = result.Value;
 
                 AddLog("", false, false);
-                AddLog($"Encontrado(s) {Devices.Count} dispositivo(s) no grupo '{DeviceGroup.Title}'", false, false);
+                AddLog($"Encontrado(s) {devices.Count} dispositivo(s) no grupo '{DeviceGroup.Title}'", false, false);
 
                 //Percore cada dispositivo encontrado
-                foreach (var device in Devices)
+                foreach (var device in devices)
                 {
                     await UpdateDevice(device);
                 }
@@ -592,7 +591,7 @@ namespace ZenroZa
                 AddLog("============================");
 
                 await UpdateLastDevicesUpdate(true, isAutoUpdate);
-                await UpdateDevicesPanelAsync(Devices);
+                await UpdateDevicesPanelAsync(devices);
             }
             catch (Exception ex)
             {

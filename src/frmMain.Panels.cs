@@ -4,17 +4,10 @@ using System.Drawing;
 using System.Threading.Tasks;
 using System;
 using System.IO;
-using System.Net.Mail;
-using System.Net.NetworkInformation;
-using System.Net.Security;
 using System.Windows.Forms;
-using Task = System.Threading.Tasks.Task;
-using RestSharp;
 using System.Collections.Generic;
 using ZenroZa.Models;
-using System.Text.Json;
 using ZenroZa.Services;
-using System.Runtime.CompilerServices;
 
 namespace ZenroZa
 {
@@ -87,8 +80,7 @@ namespace ZenroZa
                 {
                     foreach (var file in files)
                     {
-                        string fileToProcess = Path.Combine([file]);
-                        await SendAFDToApiAsync(fileToProcess);
+                        await SendAFDToApiAsync(file);
                     }
                     AddLog("**** Envio de AFDs finalizada ****", false, true);
                     AddLog("Acompanhe pelo portal da TWO o andamento do processamento do arquivo", false, true);
@@ -264,14 +256,14 @@ namespace ZenroZa
                     Margin = new Padding(5)
                 };
 
-                var bkpTimeZoneOffSet = "-";
+                var timeZoneOffset = "-";
                 if (device.TimeZoneOffset != null)
                 {
-                    bkpTimeZoneOffSet = device.TimeZoneOffset.Trim();
+                    timeZoneOffset = device.TimeZoneOffset.Trim();
                 }
                 Label label = new Label
                 {
-                    Text = $"{device.Title} | {device.IP}:{device.Port}\nÚltima sincronização: {device.LastSynced:dd-MM-yyyy HH:mm:ss}\nFuso horário: {device.TimeZone} ({bkpTimeZoneOffSet})",
+                    Text = $"{device.Title} | {device.IP}:{device.Port}\nÚltima sincronização: {device.LastSynced:dd-MM-yyyy HH:mm:ss}\nFuso horário: {device.TimeZone} ({timeZoneOffset})",
                     Location = new Point(10, 10),
                     AutoSize = true
                 };
@@ -545,15 +537,10 @@ namespace ZenroZa
 
         private async Task SaveIntervals()
         {
-            int devicesUpdateInterval = (int)numDevicesUpdateInterval.Value;
-            int AFDDownloadInterval = (int)numAFDDownloadInterval.Value;
-            int employeesUploadInterval = (int)numEmployeesUploadInterval.Value;
-            int AFDUploadInterval = (int)numAFDUploadInterval.Value;
-
-            ConfigService.Instance.Config.Syncintervals.EmployeesMinutes = devicesUpdateInterval;
-            ConfigService.Instance.Config.Syncintervals.AFDMinutes = AFDDownloadInterval;
-            ConfigService.Instance.Config.Syncintervals.FoldersMinutes = employeesUploadInterval;
-            ConfigService.Instance.Config.Syncintervals.AFDUploadMinutes = AFDUploadInterval;
+            ConfigService.Instance.Config.Syncintervals.EmployeesMinutes = (int)numDevicesUpdateInterval.Value;
+            ConfigService.Instance.Config.Syncintervals.AFDMinutes = (int)numAFDDownloadInterval.Value;
+            ConfigService.Instance.Config.Syncintervals.FoldersMinutes = (int)numEmployeesUploadInterval.Value;
+            ConfigService.Instance.Config.Syncintervals.AFDUploadMinutes = (int)numAFDUploadInterval.Value;
 
             ConfigService.Save(ConfigService.Instance.Config);
         }
@@ -597,15 +584,10 @@ namespace ZenroZa
 
         private async Task SavePaths()
         {
-            string AFDDownloadPath = txtAFDDownloadPath.Text;
-            string EmployeesUploadPath = txtEmployeesUploadPath.Text;
-            string ReferenceUploadPath = txtReferenceUploadPath.Text;
-            string AFDUploadPath = txtAFDUploadPath.Text;
-
-            ConfigService.Instance.Config.Folders.AFD = AFDDownloadPath;
-            ConfigService.Instance.Config.Folders.Upload = EmployeesUploadPath;
-            ConfigService.Instance.Config.Folders.References = ReferenceUploadPath;
-            ConfigService.Instance.Config.Folders.UploadAFD = AFDUploadPath;
+            ConfigService.Instance.Config.Folders.AFD = txtAFDDownloadPath.Text;
+            ConfigService.Instance.Config.Folders.Upload = txtEmployeesUploadPath.Text;
+            ConfigService.Instance.Config.Folders.References = txtReferenceUploadPath.Text;
+            ConfigService.Instance.Config.Folders.UploadAFD = txtAFDUploadPath.Text;
             
             ConfigService.Save(ConfigService.Instance.Config);
         }

@@ -55,21 +55,18 @@ namespace ZenroZa
                 employeeBatches.Add(batch);
             }
 
-            int totalEmployees = employeeBatches.Count;
-            int currentEmployee = 0;
+            int totalBatches = employeeBatches.Count;
+            int currentBatch = 0;
 
-            progressBar.Maximum = totalEmployees;
+            progressBar.Maximum = totalBatches;
 
             // Enviar cada lote para o dispositivo
-            int batchCount = 0;
             foreach (List<EmployeesModel> batch in employeeBatches)
             {
-                currentEmployee++;
-                lblProcessing.Text = $"Processando {currentEmployee} de {totalEmployees}";
+                currentBatch++;
+                lblProcessing.Text = $"Processando {currentBatch} de {totalBatches}";
                 lblProcessing.Refresh();
-                if (progressBar != null) progressBar.Value = currentEmployee;
-
-                batchCount++;
+                if (progressBar != null) progressBar.Value = currentBatch;
 
                 UserListContainer users = new UserListContainer();
                 foreach (EmployeesModel employee in batch)
@@ -94,7 +91,7 @@ namespace ZenroZa
             }
 
             lblProcessing.Text = "Colaboradores atualizados!";
-            if (progressBar != null) progressBar.Value = totalEmployees;
+            if (progressBar != null) progressBar.Value = totalBatches;
         }
 
         private async Task SetDeviceSyncedAsync(DeviceModel device)
@@ -365,17 +362,17 @@ namespace ZenroZa
 
         private async Task<List<EmployersModel>> GetEmployersAsync()
         {
-            var errorMesage = "\r\nErro não identificado na recuperação dos empregadores na Zentrix.";
+            var errorMessage = "\r\nErro não identificado na recuperação dos empregadores na Zentrix.";
             try
             {
-                RestClient _client = new RestClient(Constants.EndPoint);
+                RestClient client = new RestClient(Constants.EndPoint);
                 var request = new RestRequest("v1/zenroza/employers", Method.Get);
                 request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
 
-                var response = await _client.GetAsync<List<EmployersModel>>(request);
+                var response = await client.GetAsync<List<EmployersModel>>(request);
                 if (response == null)
                 {
-                    AddLog(errorMesage, false, true);
+                    AddLog(errorMessage, false, true);
                     return (null);
                 }
                 else
@@ -384,7 +381,7 @@ namespace ZenroZa
             catch (Exception ex)
             {
                 SentrySdk.CaptureException(ex);
-                AddLog(errorMesage, false, true);
+                AddLog(errorMessage, false, true);
                 AddLog(ex.Message, false, true);
             }
             return (null);
@@ -397,7 +394,7 @@ namespace ZenroZa
                 Directory.CreateDirectory(ConfigService.Instance.Config.Folders.AFD);
             }
 
-            RestClient _client = new RestClient(Constants.EndPoint);
+            RestClient client = new RestClient(Constants.EndPoint);
             var request = new RestRequest("v1/zenroza/downloadafd", Method.Get);
             request.AddQueryParameter("employerid", employerID.ToString());
             if (NSR != null && NSR > 0)
@@ -407,7 +404,7 @@ namespace ZenroZa
 
             request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
 
-            var response = await _client.ExecuteAsync(request);
+            var response = await client.ExecuteAsync(request);
 
             // Verifica se a resposta foi bem-sucedida
             if (!response.IsSuccessful)
@@ -670,7 +667,7 @@ namespace ZenroZa
                 foreach (string file in csvFiles)
                 {
                     AddLog("Processando '" + file + "'", false, true);
-                    await SendFileToApiAsync(Path.Combine(file));
+                    await SendFileToApiAsync(file);
                 }
 
                 AddLog($"**** Envio de atualização dos colaboradores finalizada ****", false, true);
@@ -695,23 +692,23 @@ namespace ZenroZa
             if (Directory.Exists(folderPath))
             {
                 // Obtém todos os arquivos na pasta
-                string[] csvFiles = Directory.GetFiles(folderPath, "*");
+                string[] files = Directory.GetFiles(folderPath, "*");
 
                 // Verifica se há arquivos na pasta
-                if (csvFiles.Count() == 0)
+                if (files.Count() == 0)
                 {
                     AddLog("Nenhum arquivo foi encontrado na pasta '" + folderPath + "'", false, true);
                     return;
                 }
 
                 // Envia cada arquivo para a API
-                foreach (string file in csvFiles)
+                foreach (string file in files)
                 {
                     var fileName = Path.GetFileName(file);
                     if (ValidatePersonalDocument(fileName))
                     {
                         AddLog("Processando '" + file + "'", false, true);
-                        await SendReferenceToApiAsync(Path.Combine(file));
+                        await SendReferenceToApiAsync(file);
                     }
                     else
                     {
@@ -765,9 +762,8 @@ namespace ZenroZa
 
             foreach (var employer in employers)
             {
-                var NSR = employer.LastNSR;
                 AddLog($"Processando {employer.EmployerName} ({employer.VATFormated})", false, true);
-                await GetAFDAsync(employer.EmployerID, NSR);
+                await GetAFDAsync(employer.EmployerID, employer.LastNSR);
             }
             AddLog($"Arquivos AFD processados com sucesso", false, true);
             await UpdateEmployersAFDDownloadPanelAsync();
