@@ -223,10 +223,12 @@ namespace ZenroZa
             ConfigService.Instance.Config.Token = txtToken.Text;
             ConfigService.Save(ConfigService.Instance.Config);
             await ValidateToken();
+            ConfigService.Save(ConfigService.Instance.Config);
         }
 
         async Task ValidateToken()
         {
+            DeviceGroup = new DeviceGroupModel();
             await GetDeviceGroupAsync();
 
             if (DeviceGroup.CompanyID != 0)
@@ -467,7 +469,7 @@ namespace ZenroZa
         {
             try
             {
-                var rest = new RestClient(Constants.EndPoint);
+                using var rest = new RestClient(Constants.EndPoint);
                 var request = new RestRequest($"v1/zenroza/employeesDevice/{deviceID}");
                 request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
 

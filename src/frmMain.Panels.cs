@@ -132,7 +132,7 @@ namespace ZenroZa
             var employers = ConfigService.Instance.Config.Employers?.ToList();
             EmployersAFDDownloadPanel.Controls.Clear();
 
-            if (employers == null)
+            if (employers == null || employers.Count == 0)
             {
                 var noEmployersLabel = new Label
                 {
@@ -306,11 +306,11 @@ namespace ZenroZa
             var devicesUpdateTimerIntervalMinutes = ConfigService.Instance.Config.Syncintervals.EmployeesMinutes;
             if (chkTimer.Checked)
             {
-                if (!lastDevicesAutoUpdate.HasValue)
+                if (!lastDevicesAutoUpdate.HasValue && !nextDevicesUpdate.HasValue)
                 {
                     nextDevicesUpdate = DateTime.Now.AddMinutes(devicesUpdateTimerIntervalMinutes);
                 }
-                else
+                else if (lastDevicesAutoUpdate.HasValue)
                 {
                     nextDevicesUpdate = lastDevicesAutoUpdate!.Value.AddMinutes(devicesUpdateTimerIntervalMinutes);
                 }
@@ -320,7 +320,7 @@ namespace ZenroZa
             else
             {
                 nextDevicesUpdate = null;
-                lastDevicesUpdate = null;
+                lastDevicesAutoUpdate = null;
                 lblNextDevicesUpdate.Text = "Próxima atualização não programada";
             }
         }
@@ -442,7 +442,7 @@ namespace ZenroZa
             else
             {
                 nextEmployeesUpload = null;
-                lastEmployeesUpload = null;
+                lastEmployeesAutoUpload = null;
                 lblNextEmployeesUpload.Text = "Próximo upload não programado";
             }
         }

@@ -134,11 +134,11 @@ namespace ZenroZa
                 {
                     await DeleteReferenceAsync(device, employee.EmployeeID);
                     await AddReferenceAsync(device, employee);
-
-                    lblProcessing.Text = "Referências faciais concluída!";
-                    if (progressBar != null) progressBar.Value = totalEmployees;
                 }
             }
+
+            lblProcessing.Text = "Referências faciais concluída!";
+            if (progressBar != null) progressBar.Value = totalEmployees;
         }
 
         private async Task DeleteUsersAsync(DeviceModel device)
@@ -208,7 +208,7 @@ namespace ZenroZa
 
         private async Task SendFileToApiAsync(string filePath)
         {
-            var client = new RestClient(Constants.EndPoint);
+            using var client = new RestClient(Constants.EndPoint);
             var request = new RestRequest("v1/zenroza/UploadEmployee", Method.Post);
 
             request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
@@ -265,7 +265,7 @@ namespace ZenroZa
 
         private async Task SendReferenceToApiAsync(string filePath)
         {
-            var client = new RestClient(Constants.EndpointV2);
+            using var client = new RestClient(Constants.EndpointV2);
             var request = new RestRequest("api/zenroza/SaveReference", Method.Post);
 
             request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
@@ -301,7 +301,7 @@ namespace ZenroZa
 
         private async Task SendAFDToApiAsync(string filePath)
         {
-            var client = new RestClient(Constants.EndPoint);
+            using var client = new RestClient(Constants.EndPoint);
             var request = new RestRequest("v1/zenroza/UploadAFD", Method.Post);
 
             request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
@@ -365,7 +365,7 @@ namespace ZenroZa
             var errorMessage = "\r\nErro não identificado na recuperação dos empregadores na Zentrix.";
             try
             {
-                RestClient client = new RestClient(Constants.EndPoint);
+                using RestClient client = new RestClient(Constants.EndPoint);
                 var request = new RestRequest("v1/zenroza/employers", Method.Get);
                 request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
 
@@ -394,7 +394,7 @@ namespace ZenroZa
                 Directory.CreateDirectory(ConfigService.Instance.Config.Folders.AFD);
             }
 
-            RestClient client = new RestClient(Constants.EndPoint);
+            using RestClient client = new RestClient(Constants.EndPoint);
             var request = new RestRequest("v1/zenroza/downloadafd", Method.Get);
             request.AddQueryParameter("employerid", employerID.ToString());
             if (NSR != null && NSR > 0)

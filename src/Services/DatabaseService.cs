@@ -86,7 +86,7 @@ namespace ZenroZa.Services
                     connection.Open();
                     var cmdOracle = new OracleCommand(query, connection);
                     var dr = cmdOracle.ExecuteReader();
-                    if (dr != null)
+                    if (dr.HasRows)
                     {
                         MessageBox.Show("A consulta executou com sucesso!", "Sucesso", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
@@ -128,7 +128,7 @@ namespace ZenroZa.Services
 
                 for (int i = 0; i < numReg; i++)
                 {
-                    var client = new RestClient(Helpers.Constants.EndpointV2);
+                    using var client = new RestClient(Helpers.Constants.EndpointV2);
                     var request = new RestRequest("api/zenroza/DbAfd");
                     request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
 
@@ -295,7 +295,7 @@ namespace ZenroZa.Services
 
                 var options = new RestClientOptions(Helpers.Constants.EndpointV2);
                 
-                var client = new RestClient(options);
+                using var client = new RestClient(options);
                 for (int i = 0; i < dbSync.Value.Count; i += 1000)
                 {
                     var request = new RestRequest("api/zenroza/DbEmployee");
@@ -475,7 +475,7 @@ namespace ZenroZa.Services
 
                 var options = new RestClientOptions(Helpers.Constants.EndpointV2);
 
-                var client = new RestClient(options);
+                using var client = new RestClient(options);
                 for (int i = 0; i < dbSync.Value.Count; i += 1000)
                 {
                     var request = new RestRequest("api/zenroza/DbJustifation");

@@ -16,7 +16,7 @@ namespace ZenroZa.Services
         {
             try
             {
-                var client = new RestClient(Helpers.Constants.EndPoint);
+                using var client = new RestClient(Helpers.Constants.EndPoint);
                 var request = new RestRequest($"v1/zenroza/DeviceSynced/?deviceID={deviceID}");
                 request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
                 var response = await client.GetAsync(request);
@@ -39,7 +39,7 @@ namespace ZenroZa.Services
         {
             try
             {
-                var client = new RestClient(Helpers.Constants.EndPoint);
+                using var client = new RestClient(Helpers.Constants.EndPoint);
                 var request = new RestRequest("v1/zenroza/tokenvalidation");
                 request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
                 var response = await client.GetAsync<DeviceGroupModel>(request);
@@ -62,7 +62,7 @@ namespace ZenroZa.Services
         {
             try
             {
-                var client = new RestClient(Helpers.Constants.EndPoint);
+                using var client = new RestClient(Helpers.Constants.EndPoint);
                 var request = new RestRequest("v1/zenroza/devices");
                 request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
                 var response = await client.GetAsync<List<DeviceModel>>(request);

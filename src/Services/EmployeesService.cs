@@ -17,7 +17,7 @@ namespace ZenroZa.Services
         {
             try
             {
-                var client = new RestClient(Helpers.Constants.EndPoint);
+                using var client = new RestClient(Helpers.Constants.EndPoint);
                 var request = new RestRequest($"v1/zenroza/EmployeeChanges/?deviceID={deviceID}", Method.Get);
                 request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token);
 

@@ -14,7 +14,7 @@ namespace ZenroZa.Services
         public static async Task<ResultService<string>> GetSystemInfoAsync(DeviceModel device)
         {
             string ip = DevicesService.GetDeviceIp(device);
-            var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
+            using var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
             {
                 Authenticator = new DigestAuthenticator(device.Username, device.Password)
             });
@@ -32,7 +32,7 @@ namespace ZenroZa.Services
         public static async Task<ResultService> SetCurrentTimeAsync(DeviceModel device, DateTime dateTime)
         {
             string ip = DevicesService.GetDeviceIp(device);
-            var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
+            using var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
             {
                 Authenticator = new DigestAuthenticator(device.Username, device.Password)
             });
@@ -57,7 +57,7 @@ namespace ZenroZa.Services
 
             string endpoint = $"configManager.cgi?action=setConfig&Intelbras_ModeCfg.DeviceMode=1&Intelbras_ModeCfg.KeepAlive.Enable=false";
 
-            RestClient client = new(options);
+            using RestClient client = new(options);
             RestRequest request = new(endpoint, Method.Get);
             RestResponse response = await client.ExecuteAsync(request);
 
@@ -78,7 +78,7 @@ namespace ZenroZa.Services
 
             string endpoint = $"configManager.cgi?action=setConfig&AccessControl[0].AttendanceMode.Enable=true";
 
-            RestClient client = new(options);
+            using RestClient client = new(options);
             RestRequest request = new(endpoint, Method.Get);
             RestResponse response = await client.ExecuteAsync(request);
 
@@ -104,7 +104,7 @@ namespace ZenroZa.Services
                 $"&PictureHttpUpload.UploadServerList[0].Uploadpath=" + Constants.WebhookPath + $"{ConfigService.Instance.Config.Token}/{device.DeviceID}" +
                 "&PictureHttpUpload.UploadServerList[0].HttpsEnable=true";
 
-            var client = new RestClient(options);
+            using var client = new RestClient(options);
             var request = new RestRequest(endpoint, Method.Get);
             var response = await client.ExecuteAsync(request);
 
@@ -123,7 +123,7 @@ namespace ZenroZa.Services
             }
 
             string ip = DevicesService.GetDeviceIp(device);
-            var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
+            using var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
             {
                 Authenticator = new DigestAuthenticator(device.Username, device.Password)
             });
@@ -140,7 +140,7 @@ namespace ZenroZa.Services
         public static async Task<ResultService> DeleteUserAsync(DeviceModel device, int employeeID)
         {
             string ip = DevicesService.GetDeviceIp(device);
-            var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
+            using var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
             {
                 Authenticator = new DigestAuthenticator(device.Username, device.Password)
             });
@@ -158,7 +158,7 @@ namespace ZenroZa.Services
         public static async Task<ResultService> UpdateEmployeesAsync(DeviceModel device, UserListContainer userListContainer)
         {
             string ip = DevicesService.GetDeviceIp(device);
-            var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
+            using var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
             {
                 Authenticator = new DigestAuthenticator(device.Username, device.Password)
             });
@@ -181,7 +181,7 @@ namespace ZenroZa.Services
         public static async Task<ResultService> DeleteReferencesAsync(DeviceModel device, int employeeID)
         {
             string ip = DevicesService.GetDeviceIp(device);
-            var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
+            using var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
             {
                 Authenticator = new DigestAuthenticator(device.Username, device.Password)
             });
@@ -199,7 +199,7 @@ namespace ZenroZa.Services
         public static async Task<ResultService<FaceInfoModel>> FindReferencesAsync(DeviceModel device, int employeeID)
         {
             string ip = DevicesService.GetDeviceIp(device);
-            var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
+            using var client = new RestClient(new RestClientOptions($"http://{ip}/cgi-bin")
             {
                 Authenticator = new DigestAuthenticator(device.Username, device.Password)
             });
@@ -222,7 +222,7 @@ namespace ZenroZa.Services
                 Authenticator = new DigestAuthenticator(device.Username, device.Password)
             };
 
-            var client = new RestClient(options);
+            using var client = new RestClient(options);
             var request = new RestRequest("FaceInfoManager.cgi?action=add", Method.Post);
             request.RequestFormat = DataFormat.Json;
 
@@ -256,7 +256,7 @@ namespace ZenroZa.Services
 
         private static async Task<ResultService> UpdateReferenceAlert(int employeeID, bool updateSuccessful)
         {
-            var client = new RestClient(Constants.EndPoint);
+            using var client = new RestClient(Constants.EndPoint);
             var request = new RestRequest($"v1/zenroza/UpdateReferenceAlert", Method.Post);
             Dictionary<string, object> body = new()
             {
@@ -303,7 +303,7 @@ namespace ZenroZa.Services
         public static async Task<ResultService<int>> GetUsersCountAsync<T>(DeviceModel device)
         {
             string ip = DevicesService.GetDeviceIp(device);
-            RestClient client = new(new RestClientOptions($"http://{ip}/cgi-bin")
+            using RestClient client = new(new RestClientOptions($"http://{ip}/cgi-bin")
             {
                 Authenticator = new DigestAuthenticator(device.Username, device.Password)
             });
@@ -327,7 +327,7 @@ namespace ZenroZa.Services
         public static async Task<ResultService<int>> GetFacesCountAsync<T>(DeviceModel device)
         {
             string ip = DevicesService.GetDeviceIp(device);
-            RestClient client = new(new RestClientOptions($"http://{ip}/cgi-bin")
+            using RestClient client = new(new RestClientOptions($"http://{ip}/cgi-bin")
             {
                 Authenticator = new DigestAuthenticator(device.Username, device.Password)
             });
@@ -352,7 +352,7 @@ namespace ZenroZa.Services
         {
             try
             {
-                var client = new RestClient(Constants.EndPoint);
+                using var client = new RestClient(Constants.EndPoint);
                 var request = new RestRequest($"v1/zenroza/AddAttendance", Method.Post);
                 request.AddHeader("AUTH-TOKEN", ConfigService.Instance.Config.Token!);
                 attendance.DeviceID = device.DeviceID;
@@ -385,7 +385,7 @@ namespace ZenroZa.Services
                 // Build API URL with time parameters
                 var baseUrl = $"recordFinder.cgi?action=find&name=AccessControlCardRec&StartTime={startTimestamp}&EndTime={endTimestamp}";
 
-                var client = new RestClient(new RestClientOptions($"http://{DevicesService.GetDeviceIp(device)}/cgi-bin")
+                using var client = new RestClient(new RestClientOptions($"http://{DevicesService.GetDeviceIp(device)}/cgi-bin")
                 {
                     Authenticator = new DigestAuthenticator(device.Username, device.Password)
                 });
@@ -463,7 +463,7 @@ namespace ZenroZa.Services
 
         public static async Task<ResultService<string>> GetEventImage(DeviceModel device, AttendanceIntelbras attendance)
         {
-            var client = new RestClient(new RestClientOptions($"http://{DevicesService.GetDeviceIp(device)}/cgi-bin")
+            using var client = new RestClient(new RestClientOptions($"http://{DevicesService.GetDeviceIp(device)}/cgi-bin")
             {
                 Authenticator = new DigestAuthenticator(device.Username, device.Password)
             });

@@ -10,7 +10,7 @@ namespace ZenroZa.Services
     {
         public static async Task<ResultService<DateTime>> GetServerTimeAsync()
         {
-            var client = new RestClient(Constants.EndPoint);
+            using var client = new RestClient(Constants.EndPoint);
 
             var request = new RestRequest("v1/zenroza/servertime", RestSharp.Method.Get);
             request.AddHeader("AUTH-TOKEN", Services.ConfigService.Instance.Config.Token);

@@ -55,8 +55,11 @@ namespace ZenroZa.Tests
             Ui.Run(async ui =>
             {
                 await ui.Loaded();
+                ui.Control<CheckBox>("chkTimer").Checked = true;
                 await Task.Run(() => ui.Call("recurringDevices", true));
-                Assert.NotNull(ui.Field<DateTime?>("lastDevicesAutoUpdate"));
+                var recorded = ui.Field<DateTime?>("lastDevicesAutoUpdate");
+                ui.Control<CheckBox>("chkTimer").Checked = false;
+                Assert.NotNull(recorded);
             });
         }
 
