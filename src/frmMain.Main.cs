@@ -221,14 +221,12 @@ namespace ZenroZa
                 return;
 
             ConfigService.Instance.Config.Token = txtToken.Text;
-            ConfigService.Save(ConfigService.Instance.Config);
             await ValidateToken();
             ConfigService.Save(ConfigService.Instance.Config);
         }
 
         async Task ValidateToken()
         {
-            DeviceGroup = new DeviceGroupModel();
             await GetDeviceGroupAsync();
 
             if (DeviceGroup.CompanyID != 0)
@@ -277,6 +275,7 @@ namespace ZenroZa
 
         private async Task GetDeviceGroupAsync()
         {
+            DeviceGroup = new DeviceGroupModel();
             Processing(true);
             try
             {
